@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Bullet : MonoBehaviour {
+
+
+    #region Called Every Frame
+    void Update() {
+
+    }
+
+    void FixedUpdate() {
+
+    }
+    #endregion
+}

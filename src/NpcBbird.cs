@@ -1,0 +1,407 @@
+using UnityEngine;
+
+public class NpcBbird : Npc {
+
+	private const int MOVE_LEFT      = 0 ;
+	private const int MOVE_RIGHT     = 1 ;
+	private const int MOVE_UP        = 2 ;
+	private const int MOVE_DOWN_LEFT = 3 ;
+	private const int MOVE_DOWN_RIGHT= 4 ;
+	
+	private int moveState;
+	
+	public tk2dAnimatedSprite ani ;
+	
+	private float sleepTime = 0 ;
+	private const float SLEEP_TIME = 2 ;
+	
+	private const float SHOTTIME  = 1.5f;
+	private float   shotBulletTime= 0 ;
+	
+	private bool blockFlag = false ;
+	private float distance = 0  ;
+	
+	private Vector3 speedX          = new Vector3( 0.01f,  0 , 0) ;
+	private Vector3 speedMoveDownLeft  = new Vector3(-0.01f, -0.005f) ;
+	private Vector3 speedMoveDownRight = new Vector3( 0.01f, -0.005f) ;
+	private Vector3 speedMoveRight  = new Vector3( 0.010f , 0) ;
+	private Vector3 speedMoveLeft   = new Vector3(-0.010f , 0) ;
+	private Vector3 speedMoveUp     = new Vector3( 0      , 0.01f) ;
+	private Vector3 dieSpeed	= new Vector3(0.01f, -0.025f, 0);
+	private tk2dAnimatedSprite aniHero ;
+	private float upDistance = 0 ;
+	
+	private int indexAni = 0 ;
+	
+	// Use this for initialization
+	void Start () {
+		ani = this.GetComponent<tk2dAnimatedSprite>() ;
+		ani.animationCompleteDelegate = AnimationCompleteDelegate;
+		ani.Play("npc5_move_walk") ;	
+		setState(STATE_ENTER_MOVE, false) ;
+		power = 100 ;
+	}
+	
+	public void setHero (tk2dAnimatedSprite heroPosit , GameBoard game ) {
+		aniHero = heroPosit ;
+		gameboard = game ;		
+		gameboard.setGameSpeed(0) ;
+	}
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	void FixedUpdate() {
+		if(gameboard.gameState == GameBoard.GAME_STATE_START) {
+			move() ;
+		}
+		
+	}
+	
+	private void move () {
+		
+		if( state == STATE_HAS_SHOW_IN ) {
+			//State Order-- Move in,Move in state,Change moveState---------------
+			switch(moveState) {
+			case MOVE_DOWN_LEFT:
+				if(this.transform.position.x<=GRData.gameMinWidth) {
+					switch(Random.Range(0,2)) {
+					case 0:
+						setMoveState(MOVE_DOWN_RIGHT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_RIGHT) ;
+						break ;
+					}
+				} else {
+					this.transform.position += speedMoveDownLeft ;
+				}
+				if(this.transform.position.y<=gapHeight) {
+					this.transform.position = new Vector3(this.transform.position.x , gapHeight , this.transform.position.z) ;
+					switch(Random.Range(0,2)) {
+					case 0:
+						setMoveState(MOVE_RIGHT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_LEFT) ;
+						break ;
+					}
+				}
+				break ;
+			case MOVE_DOWN_RIGHT:
+				if(this.transform.position.x>=GRData.gameMaxWidth) {
+					switch(Random.Range(0,2)) {
+					case 0:
+						setMoveState(MOVE_DOWN_LEFT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_LEFT) ;
+						break ;
+					}
+				} else {
+					this.transform.position += speedMoveDownRight ;
+				}
+				if(this.transform.position.y<=gapHeight) {
+					this.transform.position = new Vector3(this.transform.position.x , gapHeight , this.transform.position.z) ;
+					switch(Random.Range(0,2)) {
+					case 0:
+						setMoveState(MOVE_RIGHT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_LEFT) ;
+						break ;
+					}
+				}
+				break ;
+			case MOVE_UP:
+				if(this.transform.position.y>=GRData.gameMaxHeight) {
+					upDistance=0;
+					switch(Random.Range(0,2)) {
+					case 0:
+						setMoveState(MOVE_DOWN_LEFT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_DOWN_RIGHT) ;
+						break ;
+					}
+				}	else if(upDistance<=0) {
+					upDistance=0;
+					switch(Random.Range(0,4)) {
+					case 0:
+						setMoveState(MOVE_DOWN_LEFT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_DOWN_RIGHT);
+						break ;
+					case 2:
+						setMoveState(MOVE_RIGHT);
+						break ;
+					case 3:
+						setMoveState(MOVE_LEFT);
+						break ;
+					}
+				}	else {
+					this.transform.position += speedMoveUp ;
+					upDistance -= speedMoveUp.y;
+				}
+				break ;
+			case MOVE_LEFT:
+				if(this.transform.position.x<=GRData.gameMinWidth) {
+					switch(Random.Range(0,3)) {
+					case 0:
+						setMoveState(MOVE_DOWN_RIGHT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_RIGHT) ;
+						break ;
+					case 2 :
+						setMoveState(MOVE_UP) ;
+						break ;
+					}
+				} else {
+					this.transform.position+=speedMoveLeft ;
+				}
+				break ;
+			case MOVE_RIGHT:
+				if(this.transform.position.x>=GRData.gameMaxWidth) {
+					switch(Random.Range(0,2)) {
+					case 0:
+						setMoveState(MOVE_DOWN_LEFT) ;
+						break ;
+					case 1:
+						setMoveState(MOVE_LEFT) ;
+						break ;
+					case 2 :
+						setMoveState(MOVE_UP) ;
+						break ;
+					} 
+				}	else {
+					this.transform.position+=speedMoveRight ;
+				}
+				break ;
+			}
+			
+			if(sleepTime>=SLEEP_TIME)	{
+				sleepTime = 0 ;
+				switch(moveState) {
+				case MOVE_DOWN_LEFT:
+					break ;
+				case MOVE_DOWN_RIGHT:
+					break ;
+				case MOVE_UP:
+					break;
+				case MOVE_LEFT:
+					break;
+				case MOVE_RIGHT:
+					if(this.transform.position.x >= GRData.gameMaxWidth) {
+						setMoveState(MOVE_LEFT);
+					}
+					break ;
+				}
+			}	else	{
+				sleepTime+=Time.deltaTime ;
+			}
+			//----------------------------------------------
+			checkBullet() ;
+			checkBlock() ;
+			return ;
+		}
+		
+		switch(state) {
+		case STATE_ENTER_MOVE:
+			if(this.transform.position.x <= 0.75f)	{
+				setState(STATE_HAS_SHOW_IN, false) ;
+			}	else	{
+				this.transform.position -= speedX ;
+			}
+			break ;
+		case STATE_GET_DAMAGE:
+			checkBlock() ;
+			break ;
+		case STATE_DIE:
+			if(indexAni>=GRManager.mushrommdie.Length) {
+				this.transform.position += dieSpeed ;
+				if(this.transform.position.x>=1.5f || this.transform.position.y<=0) {
+					destroy() ;
+				}	
+			}	else {
+				this.transform.position+=GRManager.mushrommdie[indexAni] ;
+				indexAni++;
+			}
+			break ;
+		}
+	}
+	
+	public void checkBullet() {
+		if(shotBulletTime>=SHOTTIME) {
+			gameboard.createBulletNpc(this.transform.position,GameBoard.BOMB_BIRD_EGG) ;
+			shotBulletTime=0 ;
+			setState(STATE_JUSTING, true) ;
+		}	else {
+			shotBulletTime+=Time.deltaTime;
+		}
+	}
+	
+	public void checkBlock() {
+		distance+=GManager.Instance.getGameSpeed();
+		if(blockFlag) {
+			if(state != STATE_GET_DAMAGE) {
+				int nLindex = Random.Range(0,14) ;  //生成方块的线路
+				float fFinal = GameBoard.GAME_MAX_HEIGHT-(Random.Range(0,20)+1)*0.04375f;//生成方块的高度
+				if(fFinal+(nLindex+1)*0.04375f>=GameBoard.GAME_MAX_HEIGHT) {
+					fFinal = GameBoard.GAME_MAX_HEIGHT-(nLindex+1)*0.04375f; ;
+				}
+				gameboard.createBossBlock(transform.position , GameBoard.NPC_BLACK_BIRD , nLindex , BlockController.BOSS_GEN ,
+						transform.position , new Vector3(GameBoard.GAME_MAX_WIDTH , fFinal , 0)) ;
+			}
+			blockFlag = false ;
+		} else if(distance>=BLOCK_INTEVER) {
+			distance=0 ;
+			blockFlag=true;
+		}
+	}
+	
+	private void AnimationCompleteDelegate(tk2dAnimatedSprite sprite, int clipId) {
+		
+		Debug.Log("AnimationCompleteDelegate~! NpcMushroom" ) ;
+		switch(state ) {
+		case STATE_PREPAR_MOVE:
+			break ;
+		case STATE_ENTER_MOVE:
+			break ;
+		case STATE_HAS_SHOW_IN:
+			break ;
+		case STATE_JUSTING:
+			backToState() ;
+			break;
+		case STATE_GET_DAMAGE:
+			backToState() ;
+			break;
+		case STATE_APPEAR:
+			break ;
+		case STATE_DIE:
+			break ;
+		}
+	}
+	
+	void OnTriggerEnter (Collider theCollision) {
+		
+		Debug.Log("OnTriggerEnter~! NpcMushroom" ) ;
+		string  mTag = theCollision.gameObject.tag;
+		if(mTag.Equals("herobullet")) {
+			switch(state ) {
+			case STATE_PREPAR_MOVE:
+				break ;
+			case STATE_ENTER_MOVE:
+				break ;
+			case STATE_HAS_SHOW_IN:
+				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				break ;
+			case STATE_JUSTING:
+				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				break;
+			case STATE_GET_DAMAGE:
+				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				break;
+			case STATE_APPEAR:
+				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				break ;
+			case STATE_DIE:
+				break ;
+			}
+		}
+	}
+	
+	public void setState(int npcState,bool isSave) {
+		if(isSave) {
+			stateSave=state;
+		}
+		state = npcState ;
+		switch(state) {
+		case STATE_PREPAR_MOVE:
+			break ;
+		case STATE_ENTER_MOVE:
+			ani.Play("npc5_move_walk") ;	
+			break ;
+		case STATE_HAS_SHOW_IN:
+			ani.Play("npc5_move_walk") ;
+			break ;
+		case STATE_JUSTING:
+			ani.Play("npc5_attack") ;
+			break;
+		case STATE_GET_DAMAGE:
+			ani.Play("npc5_hurt") ;
+			break;
+		case STATE_APPEAR:
+			break ;
+		case STATE_DIE:
+			indexAni=0;
+			ani.Play("npc5_die") ;
+			break ;
+		}
+	}
+	
+	public void setMoveState(int state) {
+		moveState = state ;
+		switch(moveState) {
+		case MOVE_DOWN_LEFT:
+			break ;
+		case MOVE_DOWN_RIGHT:
+			break ;
+		case MOVE_UP:
+			upDistance = Random.Range(0.3f,0.7f);
+			if(this.transform.position.y+upDistance>=GRData.gameMaxHeight) {
+				upDistance=GRData.gameMaxHeight;
+			}
+			break ;
+		case MOVE_LEFT:
+			break ;
+		case MOVE_RIGHT:
+			break ;
+		}
+	}
+	
+	public void backToState() {
+		state = stateSave ;
+		stateSave = -1 ;
+		switch(state ) {
+		case STATE_PREPAR_MOVE:
+			break ;
+		case STATE_ENTER_MOVE:
+			ani.Play("npc5_move_walk") ;	
+			break ;
+		case STATE_HAS_SHOW_IN:
+			ani.Play("npc5_move_walk") ;
+			break ;
+		case STATE_JUSTING:
+			ani.Play("npc5_attack") ;
+			break;
+		case STATE_GET_DAMAGE:
+			ani.Play("npc5_hurt") ;
+			break;
+		case STATE_APPEAR:
+			break ;
+		case STATE_DIE:
+			ani.Play("npc5_die") ;
+			break ;
+		}
+	}
+	
+	public void damage(int damager) {
+		power-=damager ;
+		if(power<=0)	{
+			power=0;
+			setState(STATE_DIE,false) ;
+		}	else if(state==STATE_GET_DAMAGE||state==STATE_JUSTING) {
+			setState(STATE_GET_DAMAGE,false) ;
+		}	else {
+			setState(STATE_GET_DAMAGE,true) ;
+		}
+	}
+	
+	public void destroy() {
+		gameboard.deleteNpc(this.transform) ;
+		Destroy(this.gameObject);
+	}
+}

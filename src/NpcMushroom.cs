@@ -1,0 +1,344 @@
+using UnityEngine;
+
+public class NpcMushroom : Npc
+{
+	private const float SLEEP_TIME = 2;
+	private const float SHOTTIME = 0.7f;
+	private Vector3 speedX = new Vector3(0.01f, 0, 0);
+	private Vector3 speedY = new Vector3(0, 0.01f, 0);
+	private Vector3 damageSpeed = new Vector3(0.005f, 0, 0);
+	private Vector3 dieSpeed = new Vector3(0.01f, -0.025f, 0);
+	public tk2dAnimatedSprite ani; 
+	private float sleepTime;
+	private bool blockFlag;
+	private float shotBulletTime;
+	private int indexAni;
+	private tk2dAnimatedSprite aniHero;
+
+	private float distance;
+
+	// Use this for initialization
+	void Start ()
+	{
+		ani = this.GetComponent<tk2dAnimatedSprite> ();
+		ani.animationCompleteDelegate = (tk2dAnimatedSprite.AnimationCompleteDelegate)AnimationCompleteDelegate;
+		ani.Play ("npc0_move0");
+		this.setState (STATE.COME, false);
+		this.power = 50;
+	}
+
+	public void setHero (tk2dAnimatedSprite heroPosit, GameBoard game)
+	{
+		this.aniHero = heroPosit;
+		this.gameboard = game;
+		gameboard.setGameSpeed(GRManager.STEP_STOP);
+	}
+	// Update is called once per frame
+	void Update ()
+	{
+
+ 
+	}
+
+	void FixedUpdate ()
+	{
+		if (this.gameboard.gameState == GameBoard.STATE_PLAYING) {
+			this.move ();
+		}
+	}
+	private void move ()
+	{
+		if (this.state == STATE.MOVING) {
+			switch (this.direct) {
+			case 0:
+				if (this.transform.position.x <= 1) {
+					this.transform.position = new Vector3 (1, this.transform.position.y, this.transform.position.z);
+					if (Random.Range (0, 1) == 0) {
+						this.direct = 2;
+					} else {
+						this.direct = 3;
+					}
+				} else {
+					this.transform.position -= speedX;
+				}
+				break;
+			case 1:
+				if (this.transform.position.x >= 1.35f) {
+					this.transform.position = new Vector3 (1.35f, this.transform.position.y, this.transform.position.z);
+					if (Random.Range (0, 1) == 0) {
+						this.direct = 2;
+					} else {
+						this.direct = 3;
+					}
+				} else {
+					this.transform.position += speedX;
+				}
+				break;
+			case 2:
+				if (this.transform.position.y >= 0.8f) {
+					this.transform.position = new Vector3 (this.transform.position.x, 0.8f, this.transform.position.z);
+					if (Random.Range (0, 1) == 0) {
+						this.direct = 0;
+					} else {
+						this.direct = 1;
+					}
+				} else {
+					this.transform.position += speedY;
+				}
+				break;
+			case 3:		    
+				if (this.transform.position.y <= gapHeight) {
+					this.transform.position = new Vector3 (this.transform.position.x, gapHeight, this.transform.position.z);
+					if (Random.Range (0, 1) == 0) {
+						this.direct = 0;
+					} else {
+						this.direct = 1;
+					}
+				} else {
+					this.transform.position -= speedY;
+				}
+				break;
+			}
+			if (this.sleepTime >= NpcMushroom.SLEEP_TIME) {
+                this.sleepTime = 0;
+				int r = UnityEngine.Random.Range (0, 4);
+				switch (r) {
+				case 0:
+					if (this.transform.position.x <= 1) {
+						this.direct = 1;
+					} else {
+						this.direct = 0;
+					}
+					break;
+				case 1:
+					if (this.transform.position.x >= 1.35f) {
+						this.direct = 0;
+					} else {
+						this.direct = 1;
+					}
+					break;
+				case 2:
+					if (this.transform.position.y >= 0.8f) {
+						this.direct = 3;
+					} else {
+						this.direct = 2;
+					}
+					break;
+				case 3:
+					if (this.transform.position.y <= gapHeight) {
+						this.direct = 2;
+					} else {
+						this.direct = 3;
+					}
+					break; 
+				case 4:
+					if (this.aniHero.transform.position.y >= this.transform.position.y) {
+						this.direct = 2;
+					} else {
+						this.direct = 3;
+					}
+					break;
+				}
+			} else {
+				this.sleepTime += Time.deltaTime;
+			}
+			this.checkBullet ();
+			this.checkBlock ();
+		} else {
+			switch (this.state) {
+			case STATE.COME:
+				if (this.transform.position.x <= 1) {
+					this.setState (STATE.MOVING, false);
+				} else {
+					this.transform.position -= speedX;
+				}
+				break;
+			case STATE.DAMAGE:
+				if (this.transform.position.x <= 1.35f) {
+					this.transform.position += this.damageSpeed;
+				}
+				this.checkBlock ();
+				break;
+			case STATE.DIE:
+
+                if (this.indexAni >= GRManager.mushrommdie.Length)
+                {
+                    this.transform.position += this.dieSpeed;
+                    if(this.transform.position.x >= 1.5f || this.transform.position.y <= 0)
+                    {
+                        this.destroy();
+                    }
+                } else {
+                    this.transform.position += GRManager.mushrommdie[this.indexAni];
+                    this.indexAni++;
+                }
+			    break;
+			}
+		}
+	}
+
+	public void checkBullet ()
+	{
+		if (this.shotBulletTime >= SHOTTIME) {
+			this.gameboard.createBulletNpc (this.transform.position, 0);
+			this.shotBulletTime = 0;
+			this.setState (STATE.ATTACKING, true);
+		} else {
+			this.shotBulletTime += Time.deltaTime;
+		}
+	}
+
+	public void checkBlock ()
+	{
+		this.distance += GManager.Instance.getGameSpeed ();
+		if (this.blockFlag) {
+			if (this.state == STATE.DAMAGE) {
+				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, this.transform.position.y + GRManager.BOSS_BLOCK_GAP, 0));
+				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, this.transform.position.y - GRManager.BOSS_BLOCK_GAP, 0));
+			} else {
+				int index = Random.Range (0, 14);
+				float y=(float)1.0f - (Random.Range(0, 20)+1)*GRManager.BOSS_BLOCK_GAP;
+				if((y+((float)(index+1)*GRManager.BOSS_BLOCK_GAP))>=1.0f){
+				   y = (float)1.0 - (index+1)* GRManager.BOSS_BLOCK_GAP;
+				}
+				this.gameboard.createBossBlock (this.transform.position, 1, index, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, y, 0));
+			}
+			this.blockFlag = false;
+		} else if (this.distance >= GRManager.BOSS_BLOCK_GAP * 2) {
+			this.distance = 0;
+			this.blockFlag = true;
+		}
+	}
+
+	private void AnimationCompleteDelegate (tk2dAnimatedSprite sprite, int clipId)
+	{
+		Debug.Log ("AnimationCompleteDelegate~! NpcMushroom");
+		switch (this.state) {
+		case STATE.MOVING:
+			break;
+		case STATE.COME:
+			break;
+		case STATE.SLEEPING:
+			break;
+		case STATE.ATTACKING:
+			this.backToState ();
+			break;
+		case STATE.DAMAGE:
+			this.backToState ();
+			break;
+		case STATE.COLLECT:
+			break;
+		case STATE.DIE:
+			break;
+		}
+	}
+	private void OnTriggerEnter (Collider theCollision)
+	{
+		Debug.Log ("OnTriggerEnter~! NpcMushroom");
+		string tag = theCollision.gameObject.tag;
+		if (tag.Equals ("herobullet")) {
+			switch (this.state) {
+			case STATE.SLEEPING:
+				break;
+			case STATE.COME:
+				break;
+			case STATE.MOVING:
+				this.damage (1);
+				break;
+			case STATE.ATTACKING:
+				this.damage (1);
+				break;
+			case STATE.DAMAGE:
+				this.damage (1);
+				break;
+			case STATE.COLLECT:
+				this.damage (1);
+				break;
+			case STATE.DIE:
+				break;
+			}
+			   
+		}
+	}
+
+	public void setState (int npcState, bool isSave)
+	{
+		if (isSave) {
+			this.stateSave = this.state;
+		}
+		this.state = npcState;
+		switch (this.state) {
+		case STATE.MOVING:
+			this.ani.Play ("npc0_move");
+			break;
+		case STATE.COME:
+			this.ani.Play ("npc0_move");
+			break;
+		case STATE.SLEEPING:
+			break;
+		case STATE.ATTACKING:
+			this.ani.Play ("npc0_attack");
+			break;
+		case STATE.DAMAGE:
+			this.ani.Play ("npc0_hurt");
+			gameboard.playBlockCrash();
+			break;
+		case STATE.COLLECT:
+			break;
+		case STATE.DIE:
+			this.ani.Play ("npc0_die");
+            this.indexAni = 0;
+			break;
+		}
+
+	}
+
+	public void backToState ()
+	{
+
+		this.state = this.stateSave;
+		this.stateSave = -1;
+		switch (this.state) {
+		case STATE.MOVING:
+			this.ani.Play ("npc0_move");
+			break;
+		case STATE.COME:
+			this.ani.Play ("npc0_move");
+			break;
+		case STATE.SLEEPING:
+			break;
+		case STATE.ATTACKING:
+			this.ani.Play ("npc0_attack");
+			break;
+		case STATE.DAMAGE:
+			this.ani.Play ("npc0_hurt");
+			break;
+		case STATE.COLLECT:
+			break;
+		case STATE.DIE:
+			this.ani.Play ("npc0_die");
+			break;
+		}
+	}
+
+	public void damage (int damager)
+	{
+		this.power -= damager;
+		if (this.power <= 0) {
+			this.power = 0;
+   		   this.setState (STATE.DIE, false);
+		} else {
+			if(this.state == STATE.DAMAGE || this.state == STATE.ATTACKING) {
+				this.setState (STATE.DAMAGE, false);
+			} else {
+			this.setState (STATE.DAMAGE, true);
+			}
+		}
+	}
+
+	public void destroy ()
+	{
+		this.gameboard.deleteNpc (this.transform);
+		Destroy (this.gameObject);
+	}
+}

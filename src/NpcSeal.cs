@@ -1,0 +1,674 @@
+using UnityEngine;
+
+public class NpcSeal : Npc  {
+	
+	private const string className = "NpcSeal";
+	
+	public const int ON_NPC_SHOW    = 7;//当前Npc在显现中
+	public const int ON_NPC_HIDE    = 8;//当前Npc隐藏中
+	public const int ON_NPC_HIDE_TIME = 9;//当前Npc隐藏中
+	
+	private const int MOVE_LEFT = 0;	
+	private const int MOVE_RIGHT = 1;
+	private const int MOVE_UP   = 2;
+	private const int MOVE_DOWN_LEFT  = 3;
+	private const int MOVE_DOWN_RIGHT  = 4;
+	private const float SLEEP_TIME     = 2f;
+	private const float SHOTTIME = 2f;
+	
+	private Vector3 speedX = new Vector3(0.01f, 0, 0);
+	private Vector3 speedY = new Vector3(0, 0.01f, 0);
+	
+	
+	private int moveState = 0;
+		
+	public tk2dAnimatedSprite ani; //应该显示的动画
+	
+	private float sleepTime = 0;
+	
+	public tk2dSprite gate;
+	private const int indexGateMax = 30;
+	private const int indexBossMax = 40 ;
+	
+	private Vector3  START_SCALE = new Vector3(0, 0, 0);
+	private Vector3  END_SCALE = new Vector3(0.8f, 0.8f, 1f);
+	private Vector3  SPEED_SCALE = new Vector3(0.8f/30, 0.8f/30, 0);
+	
+	private Color SPEED_COLOR = new Color(0, 0, 0, 1.0f/30);
+	private Color SPEED_BOSS_COLOR = new Color(0, 0, 0, 1.0f/40);
+	private Color START_COLOR = new Color(1, 1, 1, 0);
+	private Color END_COLOR =  new Color(1, 1, 1, 1);
+	
+	private float shotBulletTime;
+		
+	private bool blockFlag = false;   //空气墙产生控制
+	private float distance = 0;    //creator distance
+	
+	private bool opengate = false;//打开大门
+	private bool closegate = false;//关闭大门
+	private int indexGate = 0;
+	
+	private bool hideboss = false;//隐藏
+	private bool showboss = false;//显示
+	private int indexBoss = 0;
+	private Color bossColor;
+	
+	private float hideTime =0;
+	private const float HIDE_TIME = 3;
+	
+	private tk2dAnimatedSprite aniHero;
+	
+	private Vector3 hidePosit = new Vector3(0.75f, 1.20f, -0.2f);
+	
+	private Vector3 speedMoveDownLeft = new Vector3(-0.01f, -0.5f / 100, 0);
+	private Vector3 speedMoveDownRight = new Vector3(0.01f, -0.5f / 100, 0);
+	private Vector3 speedMoveRight = new Vector3(0.01f, 0.0f, 0);
+	private Vector3 speedMoveLeft = new Vector3(-0.01f, 0.0f, 0);
+	private Vector3 speedMoveUp = new Vector3(0, 0.01f, 0);
+	private float upDistance = 0;
+	
+	private Vector3 dieSpeed = new Vector3(0.01f, -0.025f, 0);
+	
+	private int indexAni;
+	
+	
+	// Use this for initialization
+	void Start () {
+		
+		ani.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
+		
+		ani = GetComponent<tk2dAnimatedSprite>();
+		ani.animationCompleteDelegate = AnimationCompleteDelegate;
+		ani.Play("npc2_move_walk");
+		
+		transform.position +=  new Vector3(-0.5f, 0, 0);
+		setState(NPC_SHOW, false);
+		power = 70;
+		
+		bossColor = ani.GetComponent<tk2dSprite>().color;
+		bossColor = START_COLOR;
+	}
+	
+	public void setHero(tk2dAnimatedSprite heroPosit, GameBoard game){
+		aniHero = heroPosit;
+		gameboard = game;
+		gameboard.setGameSpeed(0);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	void FixedUpdate(){
+		if(gameboard.gameState == GConst.GAME_STATE_GAMING){
+			move();
+		}
+	}
+	
+	
+	///////////////////////////////////////////////////////
+    /////////////移动控制
+    ///////////////////////////////////////////////////////
+	private void move () { 
+		if (state == MOVE) {
+			switch (moveState) {
+				
+				case MOVE_DOWN_LEFT:
+					if (transform.position.x <= minX) {
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_RIGHT);
+								break;
+
+						}
+					} else {
+						transform.position += speedMoveDownLeft;
+					}
+
+					if (transform.position.y <= gapHeight) {
+						transform.position = new Vector3(transform.position.x, gapHeight, transform.position.z);
+
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_RIGHT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;
+						}
+					}
+					break;
+					
+					case MOVE_DOWN_RIGHT:
+					if (transform.position.x >= maxX) {
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;	
+						}
+					} else {
+						transform.position += speedMoveDownRight;
+					}
+
+					if (transform.position.y <= gapHeight) {
+						transform.position = new Vector3(transform.position.x, gapHeight, transform.position.z);
+
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_RIGHT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;
+						}
+					}
+					break;
+				case MOVE_UP:
+					if (transform.position.y >= maxHeight) {
+						upDistance = 0;
+						switch (Random.Range(0, 2)) {
+							case 0:									
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:								
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+						}
+					} else if (upDistance <= 0) {
+						upDistance = 0;
+						switch (Random.Range(0, 4)) {
+							case 0:									
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:								
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+
+							case 2:								
+								setMoveState(MOVE_RIGHT);
+								break;
+							case 3:								
+								setMoveState(MOVE_LEFT);
+								break;
+						}
+					} else {
+						transform.position += speedMoveUp;
+						upDistance -= speedMoveUp.y;
+					}
+					break;
+					
+				case MOVE_LEFT:
+				
+					if (transform.position.x <= minX) {
+						switch (Random.Range(0, 3)) {
+							case 0:									
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+
+							case 1:								
+								setMoveState(MOVE_RIGHT);
+								break;
+								
+							case 2:								
+								setMoveState(MOVE_UP);
+								break;
+						}
+					} else {
+						transform.position += speedMoveLeft;
+					}
+					break;
+					
+				case MOVE_RIGHT:
+					if (transform.position.x >= maxX) {
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;
+								
+							case 2:
+								setMoveState(MOVE_UP);
+								break;
+						}
+					} else {
+						transform.position += speedMoveRight;
+					}
+					break;
+					
+			}
+
+			if (sleepTime >= SLEEP_TIME) {
+				sleepTime = 0;
+				switch (moveState) {
+					case MOVE_DOWN_LEFT:
+						break;
+
+					case MOVE_DOWN_RIGHT:
+						break;
+
+					case MOVE_UP:
+						break;
+
+					case MOVE_LEFT:
+						break;
+
+					case MOVE_RIGHT:
+						setMoveState(MOVE_LEFT);
+						break;
+				}
+			} else {
+				sleepTime += Time.deltaTime;
+			}
+
+			checkBullet();
+			checkBlock();
+
+		} else {
+			switch(state){
+				
+			case NPC_SHOW:
+				bossVisibleProcess(true);
+				break;
+				
+			case ON_NPC_SHOW:
+				bossVisibleProcess(true);
+				break;
+				
+			case ON_NPC_HIDE:
+				bossVisibleProcess(false);
+				break;
+				
+			case ON_NPC_HIDE_TIME:
+				if(hideTime >= HIDE_TIME){
+					hideTime = 0;
+					sleepTime = 0;
+					shotBulletTime = SHOTTIME;
+					setState(ON_NPC_SHOW, false);
+				}else{
+					hideTime += Time.deltaTime;
+				}
+				break;
+				
+			case HURT:
+				checkBullet();
+				break;
+				
+			case NPC_DIE:
+				if(indexAni >= GRManager.mushrommdie.Length){
+					transform.position += dieSpeed;
+					if(transform.position.x >= 1.5f || transform.position.y <=0){
+						destroy();
+					}
+				}else{
+					transform.position += GRManager.mushrommdie[indexAni];
+					indexAni++;
+				}
+				
+				break;
+			}
+		}
+	}   
+	
+	///////////////////////////////////////////////////////
+    /////////////boss visible control
+    ///////////////////////////////////////////////////////
+	public void bossVisibleProcess(bool isShow){
+		if(opengate == true){//gate 显示
+				if(indexGate >= indexGateMax){	
+					gate.color = END_COLOR;
+					gate.scale = END_SCALE;
+					closeGate();
+				}else{
+					indexGate ++;
+					gate.color += SPEED_COLOR;
+					gate.scale += SPEED_SCALE;
+					gate.transform.Rotate(new Vector3(0, 0, -180) * Time.deltaTime);
+				}
+				if(indexGate == 20){
+					if(isShow){
+						showBoss();
+					}else{
+						hideBoss();
+					}
+				}
+			}
+			if(closegate == true){//关闭 gate
+				if(indexGate >= indexGateMax){	
+					gate.color = START_COLOR;
+					gate.scale = START_SCALE;
+					bossColor = END_COLOR;
+					closegate = false;
+				}else{
+					indexGate ++;
+					gate.color -= SPEED_COLOR;
+					gate.scale -= SPEED_SCALE;
+					gate.transform.Rotate(new Vector3(0, 0, 180) * Time.deltaTime);
+					
+					bossColor = bossColor + SPEED_COLOR;
+				}
+			}
+			
+			if(showboss == true){
+				if(indexBoss >= indexBossMax){	
+					ani.GetComponent<tk2dSprite>().color = END_COLOR;
+					showboss = false;
+					setState(MOVE, false);
+					setMoveState(MOVE_LEFT);
+				}else{
+					ani.GetComponent<tk2dSprite>().color = ani.GetComponent<tk2dSprite>().color + SPEED_BOSS_COLOR;
+					indexBoss ++;
+				}
+			}
+			
+			if(hideboss == true){
+				if(indexBoss >= indexBossMax){	
+					ani.GetComponent<tk2dSprite>().color = START_COLOR;
+					hideboss = false;
+					transform.position = hidePosit;//第一次 boss隐藏时
+					
+					setState(ON_NPC_HIDE_TIME, false);
+					Util.print(className, "state:" + state + ":move:" + moveState);
+				}else{
+					ani.GetComponent<tk2dSprite>().color = ani.GetComponent<tk2dSprite>().color - SPEED_BOSS_COLOR;
+					indexBoss ++;
+				}
+			}
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////boss visible control
+    ///////////////////////////////////////////////////////
+	public Vector3 showPosit(){
+		Vector3 posit ;
+		float x = Random.Range(minX, maxX);
+		float y = Random.Range(gapHeight, maxHeight);
+		posit = new Vector3(x, y, -0.2f);	
+		return posit;
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////bullet control
+    ///////////////////////////////////////////////////////
+	public void checkBullet(){
+		if (shotBulletTime >= SHOTTIME) {
+			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_MUSHROOM);
+			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_SEAL1);
+			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_SEAL2);
+			shotBulletTime = 0;
+			setState (SHOT, true);
+		} else {
+			shotBulletTime += Time.deltaTime;
+		}
+
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////block control
+    ///////////////////////////////////////////////////////
+	public void checkBlock(){
+		
+		distance += GManager.Instance.getGameSpeed ();
+		
+		if (blockFlag) {
+			if(state == HURT){//当前状态是 HURT 时不产生
+			}else{
+				int col = Random.Range(0, 14);
+				float posY = 1 - (Random.Range(0, (int)(20)) + 1) * 0.04375f;
+				if(posY + (col + 1) * 0.04375f >= 1){
+					posY = 1 - (col + 1) * 0.04375f;
+				}
+				gameboard.createBossBlock(transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_MUSHROOM, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
+			}
+			
+			blockFlag = false;
+		} else {
+			if(distance >= 0.0875f){
+				distance = 0;
+				blockFlag = true;
+			}
+
+		}
+
+	}
+
+	///////////////////////////////////////////////////////
+    /////////////DELEGATE CONTROLLER
+    ///////////////////////////////////////////////////////
+	void AnimationCompleteDelegate(tk2dAnimatedSprite sprite, int clipId) {
+		Util.print(className, "AnimationCompleteDelegate~! ");
+		
+		switch(state){		
+		case NPC_SHOW:
+			gate.scale = START_SCALE;
+			break;
+		case MOVE:
+			break;
+		case SHOT://正在发射炮弹状态
+			backToState();
+			break;
+		case HURT://正在受伤状态
+			backToState();
+			break;
+		case NPC_HIDE:
+
+			break;
+		case NPC_DIE:
+			
+			break;
+		}
+		
+	}
+	
+	void OnTriggerEnter(Collider theCollision) {
+		Debug.Log("OnTriggerEnter~! NpcMushroom");
+		string colliderTag = theCollision.gameObject.tag;
+
+		if (colliderTag.Equals(GConst.TAG_HERO_BULLET)) {
+			switch (state) {
+
+				case NPC_HIDE:
+					//NONE ACTION
+					break;
+					
+				case NPC_SHOW:
+					//NONE ACTION
+					break;
+
+				case MOVE:
+					damage(1);
+					break;
+				case SHOT:
+					damage(1);
+					break;
+
+				case HURT:
+					damage(1);
+					break;
+
+				case MATRIAL:
+					damage(1);
+					break;
+
+				case NPC_DIE:
+					
+					break;
+			}
+		}
+	}
+	
+	
+	public void destroy(){
+		gameboard.deleteNpc(transform);
+		Destroy(gameObject);
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////state process
+    ///////////////////////////////////////////////////////	
+	public void setState(int npcState, bool isSave){
+		if(isSave){
+			stateSave = state;
+		}
+		state = npcState;
+		switch (state){
+		case NPC_HIDE:
+			break;
+		case NPC_SHOW:
+			openGate();
+			ani.Play("npc2_move_walk");
+			break;
+		case MOVE:
+			ani.Play("npc2_move_walk");
+			break;
+		case SHOT:
+			ani.Play("npc2_attack");
+			break;
+		case HURT:
+			ani.Play("npc2_hurt");
+			break;
+		case MATRIAL:
+			break;
+		case NPC_DIE:
+			indexAni = 0;
+			ani.Play("npc2_die");
+			break;
+		case ON_NPC_HIDE:
+			ani.Play("npc2_move_walk");
+			openGate();
+			break;
+			
+		case ON_NPC_SHOW:
+			ani.Play("npc2_move_walk");
+			transform.position = showPosit();
+			openGate();
+			break;
+			
+		case ON_NPC_HIDE_TIME:
+			ani.Play("npc2_move_walk");
+			hideTime = 0;
+			break;
+		}
+	}
+	
+	public void setMoveState(int state){
+		moveState = state;
+		switch(moveState){
+			case MOVE_DOWN_LEFT:
+				break;
+			case MOVE_DOWN_RIGHT:
+				break;
+			case MOVE_UP:
+				upDistance = Random.Range(0.3f, 0.7f);
+				if(transform.position.y + upDistance >= maxHeight){
+					upDistance = maxHeight;
+				}
+				break;
+			case MOVE_LEFT:
+				break;
+			case MOVE_RIGHT:
+				break;
+		}
+	}
+	
+	
+	public void backToState(){
+		Util.print(className, "state:" + state + ":stateSave:" + stateSave);
+		if(stateSave == -1){
+			state = MOVE;
+		}else{
+			state = stateSave;
+		}
+		stateSave = -1;
+		
+		switch(state){
+		case NPC_HIDE:
+			break;
+		case NPC_SHOW:
+			ani.Play("npc2_move_walk");
+			break;
+		case MOVE:
+			ani.Play("npc2_move_walk");
+			break;
+		case SHOT:
+			ani.Play("npc2_attack");
+			break;
+		case HURT:
+			ani.Play("npc2_hurt");
+			break;
+		case MATRIAL:
+			break;
+		case NPC_DIE:
+			ani.Play("npc2_die");
+			break;
+		}
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////damage  control
+    ///////////////////////////////////////////////////////
+	public void damage(int damager){
+		power = power - damager;
+		if(power <= 0){
+			power = 0;
+			setState(NPC_DIE, false);
+		}else{
+			if(state == HURT || state == SHOT){
+				setState(HURT, false);
+			}else if(state == MOVE){
+				setState(HURT, true);
+			}
+			if(power % 10 == 0){
+				setState(ON_NPC_HIDE, false);
+			}
+		}
+	}
+	
+	public void openGate(){
+		opengate = true;
+		closegate = false;
+		indexGate = 0;
+		
+		gate.color = START_COLOR;
+		gate.scale = START_SCALE;
+	}
+	
+	public void closeGate(){
+		closegate = true;
+		opengate = false;
+		indexGate = 0;
+		
+		gate.color = END_COLOR;
+		gate.scale = END_SCALE;
+	}
+	
+	public void showBoss(){
+		showboss = true;
+		hideboss = false;
+		indexBoss = 0;
+		ani.GetComponent<tk2dSprite>().color = START_COLOR;
+	}
+	
+	public void hideBoss(){
+		showboss = false;
+		hideboss = true;
+		indexBoss = 0;
+		ani.GetComponent<tk2dSprite>().color = END_COLOR;
+	}
+	
+}

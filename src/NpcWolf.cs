@@ -1,0 +1,503 @@
+using UnityEngine;
+
+public class NpcWolf : Npc {
+	
+	private const string className = "NpcWolf";
+	
+	////////////////////////////////////
+	// sub type
+	private const int ROOT_BOSS 	  = 0;
+	private const int SUB_BOSS 	  = 1;
+	
+	// for moveState
+	private const int MOVE_LEFT = 0;
+	private const int MOVE_RIGHT = 1;
+	private const int MOVE_UP   = 2;
+	private const int MOVE_DOWN_LEFT  = 3;
+	private const int MOVE_DOWN_RIGHT  = 4;
+	
+	private int bossType;
+	
+	
+	
+	private const float SLEEP_TIME     = 2;
+	private const float SHOTTIME       = 2;
+	
+	private Vector3 speedX = new Vector3(0.01f, 0, 0);
+	private Vector3 speedY = new Vector3(0, 0.01f, 0);
+
+	private int moveState = 0;
+	
+	public tk2dAnimatedSprite ani; //应该显示的动画
+	
+	private float sleepTime = 0;
+
+	private float shotBulletTime;
+	
+	private bool blockFlag = false;   //空气墙产生控制
+	private float distance = 0;    //creator distance
+	
+	private tk2dAnimatedSprite aniHero;
+	
+	private Vector3 speedMoveDownLeft = new Vector3(-0.01f, -0.5f / 100, 0);
+	private Vector3 speedMoveDownRight = new Vector3(0.01f, -0.5f / 100, 0);
+	private Vector3 speedMoveRight = new Vector3(0.01f, 0.0f, 0);
+	private Vector3 speedMoveLeft = new Vector3(-0.01f, 0.0f, 0);
+	private Vector3 speedMoveUp = new Vector3(0, 0.01f, 0);
+	private float upDistance = 0;
+	
+	private Vector3 dieSpeed = new Vector3(0.01f, -0.025f, 0);
+	
+	private int indexAni;
+	
+	private int NPC_NUM = 2;
+	
+	// Use this for initialization
+	void Start () {
+		
+
+		
+		ani = GetComponent<tk2dAnimatedSprite>();
+		ani.animationCompleteDelegate = AnimationCompleteDelegate;
+		ani.Play("npc3_move_walk");
+		
+		setState(NPC_SHOW, false);
+		power = 80;
+	}
+	
+	public void setHero(tk2dAnimatedSprite heroPosit, GameBoard game){
+		aniHero = heroPosit;
+		gameboard = game;
+		gameboard.setGameSpeed(0);
+	}
+	
+	
+	public void setSubType(int subType){
+		bossType = subType;
+		Util.print(className, "setSubType:::::" + bossType);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	void FixedUpdate(){
+		if(gameboard.gameState == GConst.GAME_STATE_GAMING){
+			move();
+		}
+	}
+	
+	
+	///////////////////////////////////////////////////////
+    /////////////移动控制
+    ///////////////////////////////////////////////////////
+	private void move () { 
+		if (state == MOVE) {
+			switch (moveState) {
+				
+				case MOVE_DOWN_LEFT:
+					if (transform.position.x <= minX) {
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_RIGHT);
+								break;
+
+						}
+					} else {
+						transform.position += speedMoveDownLeft;
+					}
+
+					if (transform.position.y <= gapHeight) {
+						transform.position = new Vector3(transform.position.x, gapHeight, transform.position.z);
+
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_RIGHT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;
+						}
+					}
+					break;
+					
+					case MOVE_DOWN_RIGHT:
+					if (transform.position.x >= maxX) {
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;	
+						}
+					} else {
+						transform.position += speedMoveDownRight;
+					}
+
+					if (transform.position.y <= gapHeight) {
+						transform.position = new Vector3(transform.position.x, gapHeight, transform.position.z);
+
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_RIGHT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;
+						}
+					}
+					break;
+				case MOVE_UP:
+					if (transform.position.y >= maxHeight) {
+						upDistance = 0;
+						switch (Random.Range(0, 2)) {
+							case 0:									
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:								
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+						}
+					} else if (upDistance <= 0) {
+						upDistance = 0;
+						switch (Random.Range(0, 4)) {
+							case 0:									
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:								
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+
+							case 2:								
+								setMoveState(MOVE_RIGHT);
+								break;
+							case 3:								
+								setMoveState(MOVE_LEFT);
+								break;
+						}
+					} else {
+						transform.position += speedMoveUp;
+						upDistance -= speedMoveUp.y;
+					}
+					break;
+					
+				case MOVE_LEFT:
+				
+					if (transform.position.x <= minX) {
+						switch (Random.Range(0, 3)) {
+							case 0:									
+								setMoveState(MOVE_DOWN_RIGHT);
+								break;
+
+							case 1:								
+								setMoveState(MOVE_RIGHT);
+								break;
+								
+							case 2:								
+								setMoveState(MOVE_UP);
+								break;
+						}
+					} else {
+						transform.position += speedMoveLeft;
+					}
+					break;
+					
+				case MOVE_RIGHT:
+					if (transform.position.x >= maxX) {
+						switch (Random.Range(0, 2)) {
+							case 0:
+								setMoveState(MOVE_DOWN_LEFT);
+								break;
+
+							case 1:
+								setMoveState(MOVE_LEFT);
+								break;
+								
+							case 2:
+								setMoveState(MOVE_UP);
+								break;
+						}
+					} else {
+						transform.position += speedMoveRight;
+					}
+					break;
+					
+			}
+
+			if (sleepTime >= SLEEP_TIME) {
+				sleepTime = 0;
+				switch (moveState) {
+					case MOVE_DOWN_LEFT:
+						break;
+
+					case MOVE_DOWN_RIGHT:
+						break;
+
+					case MOVE_UP:
+						break;
+
+					case MOVE_LEFT:
+						break;
+
+					case MOVE_RIGHT:
+						setMoveState(MOVE_LEFT);
+						break;
+				}
+			} else {
+				sleepTime += Time.deltaTime;
+			}
+
+			checkBullet();
+			checkBlock();
+
+		} else {
+			switch(state){
+				
+			case NPC_SHOW:
+				if(transform.position.x <= minX){
+					setState(MOVE, false);
+					setMoveState(MOVE_DOWN_RIGHT);
+				}else{
+					transform.position -= speedX;
+				}
+				break;
+				
+			case HURT:
+				checkBullet();
+				break;
+				
+			case NPC_DIE:
+				if(indexAni >= GRManager.mushrommdie.Length){
+					transform.position += dieSpeed;
+					if(transform.position.x >= 1.5f || transform.position.y <=0){
+						destroy();
+					}
+				}else{
+					transform.position += GRManager.mushrommdie[indexAni];
+					indexAni++;
+				}
+				
+				break;
+			}
+		}
+        
+	}   
+	
+	///////////////////////////////////////////////////////
+    /////////////bullet control
+    ///////////////////////////////////////////////////////
+	public void checkBullet(){
+		if (shotBulletTime >= SHOTTIME) {
+			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_WOLF);
+			shotBulletTime = 0;
+			setState (SHOT, true);
+		} else {
+			shotBulletTime += Time.deltaTime;
+		}
+
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////block control
+    ///////////////////////////////////////////////////////
+	public void checkBlock(){
+		distance = distance + GManager.Instance.getGameSpeed ();
+
+		if (blockFlag) {
+			if(state == HURT){//当前状态是 HURT 时不产生
+			}else{
+				int col = Random.Range(0, 14);
+				float posY = 1 - (Random.Range(0, 20) + 1) * 0.04375f;
+				if(posY + (col + 1) * 0.04375f >= 1){
+					posY = 1 - (col + 1) * 0.04375f;
+				}
+				gameboard.createBossBlock(transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_WOLF, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
+			}
+			
+			blockFlag = false;
+		} else {
+			if(distance >= 0.0875f * NPC_NUM){
+				distance = 0;
+				blockFlag = true;
+			}
+
+		}
+
+	}
+	
+	///////////////////////////////////////////////////////
+    /////////////DELEGATE CONTROLLER
+    ///////////////////////////////////////////////////////
+	void AnimationCompleteDelegate(tk2dAnimatedSprite sprite, int clipId) {
+		Util.print("NpcWolfAnimationCompleteDelegate~!");
+		
+		switch(state){		
+
+		case MOVE:
+			break;
+		case SHOT:
+			backToState();
+			break;
+		case HURT:
+			backToState();
+			break;
+		case NPC_DIE:
+
+			break;
+		}
+		
+	}
+	
+	void OnTriggerEnter(Collider theCollision) {
+		Debug.Log("OnTriggerEnter~! NpcMushroom");
+		string colliderTag = theCollision.gameObject.tag;
+
+		if (colliderTag.Equals(GConst.TAG_HERO_BULLET)) {
+			switch (state) {
+				
+				case NPC_SHOW:
+					break;
+
+				case MOVE:
+					damage(1);
+					break;
+				case SHOT:
+					damage(1);
+					break;
+
+				case HURT:
+					damage(1);
+					break;
+
+				case MATRIAL:
+					damage(1);
+					break;
+
+				case NPC_DIE:
+					
+					break;
+			}
+		}
+	}
+	
+	
+	///////////////////////////////////////////////////////
+    /////////////state process
+    ///////////////////////////////////////////////////////	
+	public void setState(int npcState, bool isSave){
+		if(isSave){
+			stateSave = state;
+		}
+		state = npcState;
+		switch (state){
+		case NPC_HIDE:
+			break;
+		case NPC_SHOW:
+			ani.Play("npc3_move_walk");
+			break;
+		case MOVE:
+			ani.Play("npc3_move_walk");
+			break;
+		case SHOT:
+			ani.Play("npc3_attack");
+			break;
+		case HURT:
+			ani.Play("npc3_hurt");
+			break;
+		case MATRIAL:
+			break;
+		case NPC_DIE:
+			indexAni = 0;
+			ani.Play("npc3_die");
+			break;
+		}
+	}
+	
+	public void backToState(){
+		if(stateSave == -1){
+			state = MOVE;
+		}else{
+			state = stateSave;
+		}
+		stateSave = -1;
+		
+		switch(state){
+		case NPC_HIDE:
+			break;
+		case NPC_SHOW:
+			ani.Play("npc3_move_walk");
+			break;
+		case MOVE:
+			ani.Play("npc3_move_walk");
+			break;
+		case SHOT:
+			ani.Play("npc3_attack");
+			break;
+		case HURT:
+			ani.Play("npc3_hurt");
+			break;
+		case MATRIAL:
+			break;
+		case NPC_DIE:
+			ani.Play("npc3_die");
+			break;
+		}
+	}
+	
+	public void setMoveState(int state){
+		moveState = state;
+		switch(moveState){
+			case MOVE_DOWN_LEFT:
+				break;
+			case MOVE_DOWN_RIGHT:
+				break;
+			case MOVE_UP:
+				upDistance = Random.Range(0.3f, 0.7f);
+				if(transform.position.y + upDistance >= maxHeight){
+					upDistance = maxHeight;
+				}
+				break;
+			case MOVE_LEFT:
+				break;
+			case MOVE_RIGHT:
+				break;
+		}
+	}
+	
+	
+	public void damage(int damager){
+		power = power - damager;
+		if(power <= 0){
+			power = 0;
+			setState(NPC_DIE, false);
+		}else{
+			if(state == HURT || state == SHOT){
+				setState(HURT, false);
+			}else{
+				setState(HURT, true);
+			}
+			if(bossType == ROOT_BOSS){
+				if(power == 70){
+					gameboard.createNpcWolf(transform.position + new Vector3(0.01f, 0, 0), 3, SUB_BOSS);	
+				}
+			}
+		}
+	}
+	
+	public void destroy(){
+		gameboard.deleteNpc(transform);
+		Destroy(gameObject);
+	}
+
+}
