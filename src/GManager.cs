@@ -18,6 +18,11 @@ public class GManager {
 	public const int JIMMY = 2;
 	public const int JACK = 3;
 	
+	public const int HERO_PETER = PETER;
+	public const int HERO_JOICE = JOICE;
+	public const int HERO_JIMMY = JIMMY;
+	public const int HERO_JACK = JACK;
+	
 	public const int PRIZE_NONE = 0;
 	public const int PRIZE_BRONZE = 1;
 	public const int PRIZE_SILVER = 2;

@@ -14,6 +14,9 @@ public class GRManager
     private const float mushroomDieSpeedX = 0.030f;
     private const float mushroomDieSpeedY = 0.025f;
 
+    public const int STEP_STOP = 0;
+    public const float BOSS_BLOCK_GAP = GManager.BLOCK_HEIGHT;
+
 
     /// <summary>
     /// Public, static and mutable: a change to this or to any array element in this class is seen

@@ -12,6 +12,23 @@ public class GameBoard : MonoBehaviour {
 	public const int GAME_SELECT_HURT = 4;
 	public const int GAME_GOTO_BODY = 5;
 	
+	public const int STATE_PLAYING = GAME_ON;
+	public const int GAME_STATE_START = GAME_ON;
+	
+	public const float GAME_MAX_HEIGHT = 1f;
+	public const float GAME_MAX_WIDTH = 1f;
+	
+	public const int NPC_FROG = 5;
+	public const int NPC_BLACK_BIRD = 6;
+	public const int NPC_R_BALL = 7;
+	
+	public const int BOMB_BIRD_EGG = BulletNpc.BULLET_BBIRD;
+	public const int BOMB_R_BALL_YELLOW = BulletNpc.BULLET_MUMMY;
+	public const int BOMB_R_BALL_GREEN = BulletNpc.BULLET_MUMMY_UP;
+	public const int BOMB_R_BALL_BLUE = BulletNpc.BULLET_MUMMY_DOWN;
+	
+	public const int HERO_BULLET_LEVENT_1 = 1;
+	
 	public const int INFO_READY = 0;
 	public const int INFO_CLEAR = 1;
 	public const int INFO_LEVELUP = 2;

@@ -40,6 +40,22 @@ public class Npc : MonoBehaviour {
     /// 죽는 상태
     /// </summary>
     public const int ON_NPC_DIE = 6;
+
+    public const int NPC_HIDE = OFF_NPC;
+    public const int NPC_SHOW = ON_NPC_START;
+    public const int MOVE = ON_NPC_MOVE;
+    public const int SHOT = ON_NPC_ATTACK;
+    public const int HURT = ON_NPC_DAMAGE;
+    public const int MATRIAL = ON_NPC_CRASH;
+    public const int NPC_DIE = ON_NPC_DIE;
+
+    public const int STATE_PREPAR_MOVE = OFF_NPC;
+    public const int STATE_ENTER_MOVE = ON_NPC_START;
+    public const int STATE_HAS_SHOW_IN = ON_NPC_MOVE;
+    public const int STATE_JUSTING = ON_NPC_ATTACK;
+    public const int STATE_GET_DAMAGE = ON_NPC_DAMAGE;
+    public const int STATE_APPEAR = ON_NPC_CRASH;
+    public const int STATE_DIE = ON_NPC_DIE;
     /// <summary>
     /// 방향 = 왼쪽
     /// </summary>
@@ -64,6 +80,16 @@ public class Npc : MonoBehaviour {
     /// npc y 벽 사이 사이즈
     /// </summary>
     public const float gapHeight = .2f;
+    /// <summary>
+    /// the box a boss moves in
+    /// </summary>
+    public const float minX = GRData.gameMinWidth;
+    public const float maxX = GRData.gameMaxWidth;
+    public const float maxHeight = GRData.gameMaxHeight;
+    /// <summary>
+    /// distance between two boss walls
+    /// </summary>
+    public const float BLOCK_INTEVER = GRManager.BOSS_BLOCK_GAP * 2;
 
     #region npc 변수
     public int npcID;

@@ -1,0 +1,11 @@
+public class GConst {
+	
+	public const int GAME_STATE_GAMING = GameBoard.GAME_ON;
+	
+	public const string TAG_HERO_BULLET = "herobullet";
+	
+	public const int BULLET_TYPE_ENEMEY_NPC_MUSHROOM = BulletNpc.BULLET_SEAL;
+	public const int BULLET_TYPE_ENEMEY_NPC_SEAL1 = BulletNpc.BULLET_SEAL_UP;
+	public const int BULLET_TYPE_ENEMEY_NPC_SEAL2 = BulletNpc.BULLET_SEAL_DOWN;
+	public const int BULLET_TYPE_ENEMEY_NPC_WOLF = BulletNpc.BULLET_WOLF;
+}
