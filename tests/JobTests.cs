@@ -100,7 +100,7 @@ public class JobTests {
 		Assert.Contains ("floating score: \"+10\"", all);
 		Assert.Contains ("life: \"13\"", all);
 		Assert.Contains ("BlockController::crash tag:herobullet", s.Log);
-		Assert.Matches ("score: \"[1-9][0-9]*0\"", s.Screens[29]);
+		Assert.Contains ("\nscore: \"10\"", all);
 		Assert.True (HeroY (s.Screens[30]) > HeroY (s.Screens[29]) + 0.15f);
 		Assert.True (HeroY (s.Screens[31]) < HeroY (s.Screens[30]) - 0.15f);
 	}
