@@ -39,8 +39,8 @@ static class Program {
 		return s;
 	}
 
-	static T Batcher<T> (string name, Transform parent, float x, float y) where T : Component, new() {
-		return Obj (name, GAME, parent, x, y).AddComponent<T> ();
+	static tk2dStaticSpriteBatcher Batcher (string name, Transform parent, float x, float y) {
+		return Obj (name, GAME, parent, x, y).AddComponent<tk2dStaticSpriteBatcher> ();
 	}
 
 	// A prefab: an object outside the scene that Instantiate copies; children are added before Engine.Prefab.
@@ -94,7 +94,7 @@ static class Program {
 
 		// the game screen: the choices of hero, friend and stage, the go-to-body screen, the texts and the popups
 		board.mainIframe = Sprite<tk2dSprite> ("frame", GAME, g, 0.75f, 0.5f, "main_iframe");
-		board.popupBase = Batcher<tk2dStaticSpriteBatcher> ("menu", g, 0.75f, 0.5f);
+		board.popupBase = Batcher ("menu", g, 0.75f, 0.5f);
 		board.popupHero = Sprite<tk2dSlicedSprite> ("hero choice", GAME, g, 0.75f, 0.5f, "popup_hero");
 		string[] heroes = { "Peter", "Joice", "Jimmy", "Jack" };
 		for (int i = 0; i < 4; i++) Button ("select" + heroes[i], GAME, board.popupHero.transform, -0.45f + 0.3f * i, 0, host);
@@ -125,12 +125,12 @@ static class Program {
 		board.total = Text ("total", GAME, g, 0.75f, 0.95f, "0");
 		board.score = Text ("score", GAME, g, 1.3f, 0.95f, "0");
 
-		popups.popupBase = Batcher<tk2dStaticSpriteBatcher> ("popup", g, 0.75f, 1.5f);
+		popups.popupBase = Batcher ("popup", g, 0.75f, 1.5f);
 		string[] popupNames = { "game over", "exit", "clear", "theme clear", "theme clear 2", "theme clear 3" };
 		string[][] popupButtons = { new[] { "gameRestart", "gameExit" }, new[] { "gameContinue", "gameExit" },
 			new[] { "gameNextStage", "gameRestart", "gameExit" }, new[] { "gotoTheme" }, new[] { "gotoTheme" }, new[] { "gotoTheme" } };
 		for (int i = 0; i < 6; i++) {
-			popups.popups[i] = Batcher<tk2dStaticSpriteBatcher> (popupNames[i], g, 0.75f, 1.5f);
+			popups.popups[i] = Batcher (popupNames[i], g, 0.75f, 1.5f);
 			for (int j = 0; j < popupButtons[i].Length; j++) {
 				Button (popupButtons[i][j], GAME, popups.popups[i].transform, -0.3f + 0.3f * j, -0.25f, host);
 			}

@@ -27,6 +27,7 @@ public class Session {
 			Session session = new Session { Log = log.Result, Prefs = File.ReadAllText (file) };
 			session.Screens = output.Result.Split ("\n\n").Where (s => s.Trim () != "").ToArray ();
 			File.Delete (file);
+			Xunit.Assert.DoesNotContain ("Exception in ", session.Log);
 			return session;
 		}
 	}
