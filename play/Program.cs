@@ -81,7 +81,7 @@ static class Program {
 		Sprite<tk2dSprite> ("title", MAIN, m, 0.75f, 0.75f, "title");
 		Button ("gotoGameScene", MAIN, m, 0.75f, 0.45f, host);
 		Button ("gotoHelpScene", MAIN, m, 0.75f, 0.3f, host);
-		main.totalScore = Text ("main total", MAIN, m, 0.75f, 0.15f, "0");
+		main.totalScore = Text ("main total", MAIN, m, 0.75f, 0.15f, "");
 
 		HelpPopupController help = scenes.scenes[2].AddComponent<HelpPopupController> ();
 		help.infoStory = Text ("story", HELP, h, 0.75f, 0.6f, "story page");

@@ -147,7 +147,6 @@ public class BlockController : MonoBehaviour
                 GetComponent<Collider>().enabled = false;
                 gameboard.playBlockCrash();
                 gameboard.addScore(10);
-                gameboard.effectManager.createAddScore(transform.position, 10);
                 if (blockType == BOSS_CIRCLE)
                 {
                     gameboard.NpcBlockNum--;

@@ -97,7 +97,7 @@ public class JobTests {
 		Assert.Contains ("block: block1", all);
 		Assert.Contains ("hero bullet: bullet_hero_0", all);
 		Assert.Contains ("block effect: block_effect", all);
-		Assert.Contains ("floating score: \"+10\"", all);
+		Assert.DoesNotContain ("floating score: \"+10\"", all);
 		Assert.Contains ("life: \"13\"", all);
 		Assert.Contains ("BlockController::crash tag:herobullet", s.Log);
 		Assert.Contains ("\nscore: \"10\"", all);
@@ -183,14 +183,15 @@ public class JobTests {
 	[Fact]
 	public void RecordsLastBetweenRunsAndTheBackKeyQuits () {
 		Session first = Session.Play ("", Stage ("Peter", "Boy", 1, "wait 3000"));
-		Session s = Session.Play (first.Prefs, "press gotoGameScene", "press selectPeter", "press selectBoy", "look", "back", "back", "back", "back", "look");
+		Session s = Session.Play (first.Prefs, "look", "press gotoGameScene", "press selectPeter", "press selectBoy", "look", "back", "back", "back", "back", "look");
 		string score = Regex.Match (first.Prefs, "stageScore00=(\\d+)").Groups[1].Value;
 		Assert.NotEqual ("0", score);
+		Assert.Contains ("main total: \"" + score + "\"", s.Screens[0]);
 		Assert.Contains ("score stage1: \"" + score + "\"", s.Screen);
 		Assert.Contains ("trophy stage1: gold-trophy", s.Screen);
 		Assert.DoesNotContain ("lock stage2", s.Screen);
 		Assert.Contains ("lock stage3", s.Screen);
-		Assert.Single (s.Screens);
+		Assert.Equal (2, s.Screens.Length);
 	}
 
 	[Fact]
