@@ -121,9 +121,9 @@ static class Program {
 		board.aniInfo = Sprite<tk2dAnimatedSprite> ("info", GAME, g, 0.75f, 0.5f, "info");
 		board.blockMap = Sprite<tk2dSprite> ("stage map", GAME, g, 0.05f, 0.03f, "map");
 		board.mapHero = Sprite<tk2dSprite> ("map hero", GAME, g, 0.03f, 0.03f, "peter_0");
-		board.life = Text ("life", GAME, g, 0.15f, 0.95f, "13");
-		board.total = Text ("total", GAME, g, 0.75f, 0.95f, "0");
-		board.score = Text ("score", GAME, g, 1.3f, 0.95f, "0");
+		board.life = Text ("life", GAME, g, 0.15f, 0.95f, "");
+		board.total = Text ("total", GAME, g, 0.75f, 0.95f, "");
+		board.score = Text ("score", GAME, g, 1.3f, 0.95f, "");
 
 		popups.popupBase = Batcher ("popup", g, 0.75f, 1.5f);
 		string[] popupNames = { "game over", "exit", "clear", "theme clear", "theme clear 2", "theme clear 3" };
