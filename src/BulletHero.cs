@@ -52,6 +52,7 @@ public class BulletHero : Bullet {
          transform.GetComponent<Renderer>().enabled = true;
          GetComponent<Collider>().enabled = true;
          crash = false;
+         indexBullet = 0;
          transform.position = posit; 
     }
 
@@ -163,6 +164,7 @@ public class BulletHero : Bullet {
                 break;
             case BULLET_TYPE_7:
                 transform.position += speedType3;
+                bulletAni.Play("bullet_hero_" + type);
                 break;
             case BULLET_TYPE_6_1:
             case BULLET_TYPE_6_2:

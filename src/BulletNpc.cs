@@ -25,8 +25,8 @@ public class BulletNpc : Bullet {
     private Vector3 mushroomSpeed = new Vector3(0.02f, 0, 0);
     private Vector3 sbirdSpeed = new Vector3(0.02f, 0, 0);
     private Vector3 sealSpeed = new Vector3(0.01f, 0, 0);
-    private Vector3 sealupSpeed = new Vector3(0.01f, 0.005f, 0);
-    private Vector3 sealdownSpeed = new Vector3(0.01f, -0.005f, 0);
+    private Vector3 sealupSpeed = new Vector3(0.01f, -0.005f, 0);
+    private Vector3 sealdownSpeed = new Vector3(0.01f, 0.005f, 0);
     private Vector3 wolfSpeed = new Vector3(0.02f, 0, 0);
     private Vector3 bbirdSpeed = new Vector3(0.02f, 0, 0);
     private Vector3 mummySpeed = new Vector3(0.02f, 0, 0);

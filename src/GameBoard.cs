@@ -183,8 +183,8 @@ public class GameBoard : MonoBehaviour {
 		tk2dSprite[] sprites = new tk2dSprite[3];
 		
 		sprites [0] = (tk2dSprite)Instantiate (prefabBg, BgManager.leftBg, Quaternion.identity);
-		sprites [1] = (tk2dSprite)Instantiate (prefabBg, BgManager.rightBg, new Quaternion ());
-		sprites [2] = (tk2dSprite)Instantiate (prefabBg, BgManager.startBg, new Quaternion ());
+		sprites [1] = (tk2dSprite)Instantiate (prefabBg, BgManager.rightBg, Quaternion.identity);
+		sprites [2] = (tk2dSprite)Instantiate (prefabBg, BgManager.startBg, Quaternion.identity);
 		
 		aniHero = (tk2dAnimatedSprite)Instantiate (aniHero, HeroConroller.positStart, Quaternion.identity);
 		hero = aniHero.GetComponent<HeroConroller>();
@@ -595,6 +595,7 @@ public class GameBoard : MonoBehaviour {
 		case 7 :
 			break;
 		}
+		if (sprites == null) return;
 		
 		Npc npc = sprites.GetComponent<Npc>();
 		npc.setNpcType (this, subType);

@@ -533,6 +533,7 @@ public class HeroConroller : MonoBehaviour
             if (armEffectFlag)
             {
                 armEffectFlag = false;
+                if (armEffectFirst != null) Destroy(armEffectFirst);
                 armEffectFirst = (GameObject)Instantiate(armeffect, armSprite.transform.position, Quaternion.identity);
             }
             else

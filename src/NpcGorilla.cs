@@ -174,7 +174,7 @@ public class NpcGorilla : Npc {
 				break ;
 			case MOVE_RIGHT:
 				if(this.transform.position.x>=GRData.gameMaxWidth) {
-					switch(Random.Range(0,2)) {
+					switch(Random.Range(0,3)) {
 					case 0:
 						setMoveState(MOVE_DOWN_LEFT) ;
 						break ;
@@ -367,6 +367,9 @@ public class NpcGorilla : Npc {
 			break;
 		case STATE_GET_DAMAGE:
 			ani.Play("npc4_hurt") ;
+			if(effect != null) {
+				effect.GetComponent<Renderer>().enabled = false ;
+			}
 			break;
 		case STATE_APPEAR:
 			ani.Play("npc4_hurt") ;

@@ -167,7 +167,7 @@ public class NpcMummy : Npc {
 				break ;
 			case MOVE_RIGHT:
 				if(this.transform.position.x>=GRData.gameMaxWidth) {
-					switch(Random.Range(0,2)) {
+					switch(Random.Range(0,3)) {
 					case 0:
 						setMoveState(MOVE_DOWN_LEFT) ;
 						break ;

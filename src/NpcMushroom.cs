@@ -53,7 +53,7 @@ public class NpcMushroom : Npc
 			case 0:
 				if (this.transform.position.x <= 1) {
 					this.transform.position = new Vector3 (1, this.transform.position.y, this.transform.position.z);
-					if (Random.Range (0, 1) == 0) {
+					if (Random.Range (0, 2) == 0) {
 						this.direct = 2;
 					} else {
 						this.direct = 3;
@@ -65,7 +65,7 @@ public class NpcMushroom : Npc
 			case 1:
 				if (this.transform.position.x >= 1.35f) {
 					this.transform.position = new Vector3 (1.35f, this.transform.position.y, this.transform.position.z);
-					if (Random.Range (0, 1) == 0) {
+					if (Random.Range (0, 2) == 0) {
 						this.direct = 2;
 					} else {
 						this.direct = 3;
@@ -77,7 +77,7 @@ public class NpcMushroom : Npc
 			case 2:
 				if (this.transform.position.y >= 0.8f) {
 					this.transform.position = new Vector3 (this.transform.position.x, 0.8f, this.transform.position.z);
-					if (Random.Range (0, 1) == 0) {
+					if (Random.Range (0, 2) == 0) {
 						this.direct = 0;
 					} else {
 						this.direct = 1;
@@ -89,7 +89,7 @@ public class NpcMushroom : Npc
 			case 3:		    
 				if (this.transform.position.y <= gapHeight) {
 					this.transform.position = new Vector3 (this.transform.position.x, gapHeight, this.transform.position.z);
-					if (Random.Range (0, 1) == 0) {
+					if (Random.Range (0, 2) == 0) {
 						this.direct = 0;
 					} else {
 						this.direct = 1;
@@ -101,7 +101,7 @@ public class NpcMushroom : Npc
 			}
 			if (this.sleepTime >= NpcMushroom.SLEEP_TIME) {
                 this.sleepTime = 0;
-				int r = UnityEngine.Random.Range (0, 4);
+				int r = UnityEngine.Random.Range (0, 5);
 				switch (r) {
 				case 0:
 					if (this.transform.position.x <= 1) {

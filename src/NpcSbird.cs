@@ -72,7 +72,7 @@ public class NpcSbird : Npc
 				}
 				if (this.transform.position.y <= gapHeight) {
 					this.transform.position = new Vector3 (this.transform.position.x, gapHeight, this.transform.position.z);
-					if (Random.Range (0, 1) == 0) {
+					if (Random.Range (0, 2) == 0) {
 						this.setMoveState (0);
 					} else {
 						this.setMoveState (1);
@@ -85,6 +85,9 @@ public class NpcSbird : Npc
 					this.setMoveState (3);
 				} else {
 					this.transform.position += speedMoveRightDown;
+				}
+				if (this.transform.position.y <= gapHeight) {
+					this.transform.position = new Vector3 (this.transform.position.x, gapHeight, this.transform.position.z);
 				}
 				break;
 			case 2:
@@ -112,7 +115,7 @@ public class NpcSbird : Npc
 			case 4:
 				if (this.transform.position.y >= this.endPositY) {
 					this.transform.position = new Vector3 (this.transform.position.x, this.endPositY, this.transform.position.z);
-					if (Random.Range (0, 1) == 0) {
+					if (Random.Range (0, 2) == 0) {
 						this.setMoveState (3);
 					} else {
 						this.setMoveState (6);

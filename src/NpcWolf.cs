@@ -215,7 +215,7 @@ public class NpcWolf : Npc {
 					
 				case MOVE_RIGHT:
 					if (transform.position.x >= maxX) {
-						switch (Random.Range(0, 2)) {
+						switch (Random.Range(0, 3)) {
 							case 0:
 								setMoveState(MOVE_DOWN_LEFT);
 								break;

@@ -115,8 +115,7 @@ public class SoundManager : MonoBehaviour
 	
 	// BGM을 스톱
 	public void stopBGM() {
-		if(GManager.Instance.SoundFlag)
-			this.audioSourceBgm.Stop();
+		this.audioSourceBgm.Stop();
 	}
 
 	// SE을 연주

@@ -103,6 +103,13 @@ public class JobTests {
 		Assert.Contains ("\nscore: \"10\"", all);
 		Assert.True (HeroY (s.Screens[30]) > HeroY (s.Screens[29]) + 0.15f);
 		Assert.True (HeroY (s.Screens[31]) < HeroY (s.Screens[30]) - 0.15f);
+		// a reused bullet starts its curve from the beginning, as a new one does
+		Session joice = Session.Play ("", Stage ("Joice", "Boy", 1, Looks (150, 1)));
+		MatchCollection steps = Regex.Matches (string.Join ("\n", joice.Screens), @"hero bullet: bullet_hero_[01] \((0\.3[0-2]\d),");
+		Assert.NotEmpty (steps);
+		foreach (Match step in steps) {
+			Assert.Contains (step.Groups[1].Value, new[] { "0.300", "0.308", "0.319" });
+		}
 	}
 
 	[Fact]

@@ -35,6 +35,12 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void AMapCodeInTheNpcRangeWithNoNpcMakesNone () {
+		GameBoard board = new GameObject ("board").AddComponent<GameBoard> ();
+		board.createNpc (new Vector3 (1.5f, 0.5f, -0.1f), 47);
+	}
+
+	[Fact]
 	public void AStageScoreIsKeptOnlyWhenBetterWithItsTrophy () {
 		GManager game = GManager.Instance;
 		game.GameStageTotal = 100;
