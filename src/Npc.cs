@@ -40,22 +40,6 @@ public class Npc : MonoBehaviour {
     /// 죽는 상태
     /// </summary>
     public const int ON_NPC_DIE = 6;
-
-    public const int NPC_HIDE = OFF_NPC;
-    public const int NPC_SHOW = ON_NPC_START;
-    public const int MOVE = ON_NPC_MOVE;
-    public const int SHOT = ON_NPC_ATTACK;
-    public const int HURT = ON_NPC_DAMAGE;
-    public const int MATRIAL = ON_NPC_CRASH;
-    public const int NPC_DIE = ON_NPC_DIE;
-
-    public const int STATE_PREPAR_MOVE = OFF_NPC;
-    public const int STATE_ENTER_MOVE = ON_NPC_START;
-    public const int STATE_HAS_SHOW_IN = ON_NPC_MOVE;
-    public const int STATE_JUSTING = ON_NPC_ATTACK;
-    public const int STATE_GET_DAMAGE = ON_NPC_DAMAGE;
-    public const int STATE_APPEAR = ON_NPC_CRASH;
-    public const int STATE_DIE = ON_NPC_DIE;
     /// <summary>
     /// 방향 = 왼쪽
     /// </summary>
@@ -94,7 +78,7 @@ public class Npc : MonoBehaviour {
     #region npc 변수
     public int npcID;
     /// <summary>
-    /// 처음 npc 생성될 시작 상태는 어떤 상태인가 OFF_NPC 또는 MOVE 2가지 있음.
+    /// 처음 npc 생성될 시작 상태는 어떤 상태인가 OFF_NPC 또는 ON_NPC_MOVE 2가지 있음.
     /// </summary>
     public int stateStart;
     /// <summary>

@@ -38,7 +38,7 @@ public class NpcBbird : Npc {
 		ani = this.GetComponent<tk2dAnimatedSprite>() ;
 		ani.animationCompleteDelegate = AnimationCompleteDelegate;
 		ani.Play("npc5_move_walk") ;	
-		setState(STATE_ENTER_MOVE, false) ;
+		setState(ON_NPC_START, false) ;
 		power = 100 ;
 	}
 	
@@ -61,7 +61,7 @@ public class NpcBbird : Npc {
 	
 	private void move () {
 		
-		if( state == STATE_HAS_SHOW_IN ) {
+		if( state == ON_NPC_MOVE ) {
 			//State Order-- Move in,Move in state,Change moveState---------------
 			switch(moveState) {
 			case MOVE_DOWN_LEFT:
@@ -209,17 +209,17 @@ public class NpcBbird : Npc {
 		}
 		
 		switch(state) {
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			if(this.transform.position.x <= 0.75f)	{
-				setState(STATE_HAS_SHOW_IN, false) ;
+				setState(ON_NPC_MOVE, false) ;
 			}	else	{
 				this.transform.position -= speedX ;
 			}
 			break ;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			checkBlock() ;
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			if(indexAni>=GRManager.mushrommdie.Length) {
 				this.transform.position += dieSpeed ;
 				if(this.transform.position.x>=1.5f || this.transform.position.y<=0) {
@@ -237,7 +237,7 @@ public class NpcBbird : Npc {
 		if(shotBulletTime>=SHOTTIME) {
 			gameboard.createBulletNpc(this.transform.position,GameBoard.BOMB_BIRD_EGG) ;
 			shotBulletTime=0 ;
-			setState(STATE_JUSTING, true) ;
+			setState(ON_NPC_ATTACK, true) ;
 		}	else {
 			shotBulletTime+=Time.deltaTime;
 		}
@@ -246,7 +246,7 @@ public class NpcBbird : Npc {
 	public void checkBlock() {
 		distance+=GManager.Instance.getGameSpeed();
 		if(blockFlag) {
-			if(state != STATE_GET_DAMAGE) {
+			if(state != ON_NPC_DAMAGE) {
 				int nLindex = Random.Range(0,14) ;  //生成方块的线路
 				float fFinal = GameBoard.GAME_MAX_HEIGHT-(Random.Range(0,20)+1)*0.04375f;//生成方块的高度
 				if(fFinal+(nLindex+1)*0.04375f>=GameBoard.GAME_MAX_HEIGHT) {
@@ -266,21 +266,21 @@ public class NpcBbird : Npc {
 		
 		Debug.Log("AnimationCompleteDelegate~! NpcMushroom" ) ;
 		switch(state ) {
-		case STATE_PREPAR_MOVE:
+		case OFF_NPC:
 			break ;
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			break ;
-		case STATE_HAS_SHOW_IN:
+		case ON_NPC_MOVE:
 			break ;
-		case STATE_JUSTING:
+		case ON_NPC_ATTACK:
 			backToState() ;
 			break;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			backToState() ;
 			break;
-		case STATE_APPEAR:
+		case ON_NPC_CRASH:
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			break ;
 		}
 	}
@@ -291,23 +291,23 @@ public class NpcBbird : Npc {
 		string  mTag = theCollision.gameObject.tag;
 		if(mTag.Equals("herobullet")) {
 			switch(state ) {
-			case STATE_PREPAR_MOVE:
+			case OFF_NPC:
 				break ;
-			case STATE_ENTER_MOVE:
+			case ON_NPC_START:
 				break ;
-			case STATE_HAS_SHOW_IN:
+			case ON_NPC_MOVE:
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break ;
-			case STATE_JUSTING:
-				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
-				break;
-			case STATE_GET_DAMAGE:
+			case ON_NPC_ATTACK:
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break;
-			case STATE_APPEAR:
+			case ON_NPC_DAMAGE:
+				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				break;
+			case ON_NPC_CRASH:
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break ;
-			case STATE_DIE:
+			case ON_NPC_DIE:
 				break ;
 			}
 		}
@@ -319,23 +319,23 @@ public class NpcBbird : Npc {
 		}
 		state = npcState ;
 		switch(state) {
-		case STATE_PREPAR_MOVE:
+		case OFF_NPC:
 			break ;
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			ani.Play("npc5_move_walk") ;	
 			break ;
-		case STATE_HAS_SHOW_IN:
+		case ON_NPC_MOVE:
 			ani.Play("npc5_move_walk") ;
 			break ;
-		case STATE_JUSTING:
+		case ON_NPC_ATTACK:
 			ani.Play("npc5_attack") ;
 			break;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc5_hurt") ;
 			break;
-		case STATE_APPEAR:
+		case ON_NPC_CRASH:
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			indexAni=0;
 			ani.Play("npc5_die") ;
 			break ;
@@ -366,23 +366,23 @@ public class NpcBbird : Npc {
 		state = stateSave ;
 		stateSave = -1 ;
 		switch(state ) {
-		case STATE_PREPAR_MOVE:
+		case OFF_NPC:
 			break ;
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			ani.Play("npc5_move_walk") ;	
 			break ;
-		case STATE_HAS_SHOW_IN:
+		case ON_NPC_MOVE:
 			ani.Play("npc5_move_walk") ;
 			break ;
-		case STATE_JUSTING:
+		case ON_NPC_ATTACK:
 			ani.Play("npc5_attack") ;
 			break;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc5_hurt") ;
 			break;
-		case STATE_APPEAR:
+		case ON_NPC_CRASH:
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			ani.Play("npc5_die") ;
 			break ;
 		}
@@ -392,11 +392,11 @@ public class NpcBbird : Npc {
 		power-=damager ;
 		if(power<=0)	{
 			power=0;
-			setState(STATE_DIE,false) ;
-		}	else if(state==STATE_GET_DAMAGE||state==STATE_JUSTING) {
-			setState(STATE_GET_DAMAGE,false) ;
+			setState(ON_NPC_DIE,false) ;
+		}	else if(state==ON_NPC_DAMAGE||state==ON_NPC_ATTACK) {
+			setState(ON_NPC_DAMAGE,false) ;
 		}	else {
-			setState(STATE_GET_DAMAGE,true) ;
+			setState(ON_NPC_DAMAGE,true) ;
 		}
 	}
 	

@@ -44,7 +44,7 @@ public class NpcGorilla : Npc {
 		ani = this.GetComponent<tk2dAnimatedSprite>() ;
 		ani.animationCompleteDelegate = AnimationCompleteDelegate;
 		ani.Play("npc4_move_walk") ;	
-		setState(STATE_ENTER_MOVE, false) ;
+		setState(ON_NPC_START, false) ;
 		power = 90 ;
 		if(effect != null) {
 			effect.GetComponent<Renderer>().enabled = false ;
@@ -70,7 +70,7 @@ public class NpcGorilla : Npc {
 	
 	private void move () {
 		
-		if( state == STATE_HAS_SHOW_IN ) {
+		if( state == ON_NPC_MOVE ) {
 			//State Order-- Move in,Move in state,Change moveState---------------
 			switch(moveState) {
 			case MOVE_DOWN_LEFT:
@@ -226,17 +226,17 @@ public class NpcGorilla : Npc {
 		}
 		
 		switch(state) {
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			if(this.transform.position.x <= 0.75f)	{
-				setState(STATE_HAS_SHOW_IN, false) ;
+				setState(ON_NPC_MOVE, false) ;
 			}	else	{
 				this.transform.position -= speedX ;
 			}
 			break ;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			checkBlock() ;
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			if(indexAni>=GRManager.mushrommdie.Length) {
 				this.transform.position += dieSpeed ;
 				if(this.transform.position.x>=1.5f || this.transform.position.y<=0) {
@@ -257,7 +257,7 @@ public class NpcGorilla : Npc {
 			shotBulletTime=0 ;
 			switch(Random.Range(0,2)) {
 			case 0:
-				setState(STATE_JUSTING, true) ;
+				setState(ON_NPC_ATTACK, true) ;
 				if(effect != null) {
 					effect.GetComponent<Renderer>().enabled = true ;
 					effect.Play();
@@ -275,7 +275,7 @@ public class NpcGorilla : Npc {
 	public void checkBlock() {
 		distance+=GManager.Instance.getGameSpeed();
 		if(blockFlag) {
-			if(state != STATE_GET_DAMAGE) {
+			if(state != ON_NPC_DAMAGE) {
 				int nLindex = Random.Range(0,14) ;  //生成方块的线路
 				float fFinal = GameBoard.GAME_MAX_HEIGHT-(Random.Range(0,20)+1)*0.04375f;//生成方块的高度
 				if(fFinal+(nLindex+1)*0.04375f>=GameBoard.GAME_MAX_HEIGHT) {
@@ -295,24 +295,24 @@ public class NpcGorilla : Npc {
 		
 		Debug.Log("AnimationCompleteDelegate~! NpcMushroom" ) ;
 		switch(state ) {
-		case STATE_PREPAR_MOVE:
+		case OFF_NPC:
 			break ;
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			break ;
-		case STATE_HAS_SHOW_IN:
+		case ON_NPC_MOVE:
 			break ;
-		case STATE_JUSTING:
+		case ON_NPC_ATTACK:
 			if(effect != null) {
 				effect.GetComponent<Renderer>().enabled = false ;
 			}
 			backToState() ;
 			break;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			backToState() ;
 			break;
-		case STATE_APPEAR:
+		case ON_NPC_CRASH:
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			break ;
 		}
 	}
@@ -323,26 +323,26 @@ public class NpcGorilla : Npc {
 		string  mTag = theCollision.gameObject.tag;
 		if(mTag.Equals("herobullet")) {
 			switch(state ) {
-			case STATE_PREPAR_MOVE:
+			case OFF_NPC:
 				break ;
-			case STATE_ENTER_MOVE:
+			case ON_NPC_START:
 				break ;
-			case STATE_HAS_SHOW_IN:
+			case ON_NPC_MOVE:
 				if(moveState == MOVE_ATTACK) {
 					return ;
 				}
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break ;
-			case STATE_JUSTING:
+			case ON_NPC_ATTACK:
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break;
-			case STATE_GET_DAMAGE:
+			case ON_NPC_DAMAGE:
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break;
-			case STATE_APPEAR:
+			case ON_NPC_CRASH:
 				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
 				break ;
-			case STATE_DIE:
+			case ON_NPC_DIE:
 				break ;
 			}
 		}
@@ -354,27 +354,27 @@ public class NpcGorilla : Npc {
 		}
 		state = npcState ;
 		switch(state) {
-		case STATE_PREPAR_MOVE:
+		case OFF_NPC:
 			break ;
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			ani.Play("npc4_move_walk") ;	
 			break ;
-		case STATE_HAS_SHOW_IN:
+		case ON_NPC_MOVE:
 			ani.Play("npc4_move_walk") ;
 			break ;
-		case STATE_JUSTING:
+		case ON_NPC_ATTACK:
 			ani.Play("npc4_attack") ;
 			break;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc4_hurt") ;
 			if(effect != null) {
 				effect.GetComponent<Renderer>().enabled = false ;
 			}
 			break;
-		case STATE_APPEAR:
+		case ON_NPC_CRASH:
 			ani.Play("npc4_hurt") ;
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			indexAni=0;
 			ani.Play("npc4_die") ;
 			break ;
@@ -408,23 +408,23 @@ public class NpcGorilla : Npc {
 		state = stateSave ;
 		stateSave = -1 ;
 		switch(state ) {
-		case STATE_PREPAR_MOVE:
+		case OFF_NPC:
 			break ;
-		case STATE_ENTER_MOVE:
+		case ON_NPC_START:
 			ani.Play("npc4_move_walk") ;	
 			break ;
-		case STATE_HAS_SHOW_IN:
+		case ON_NPC_MOVE:
 			ani.Play("npc4_move_walk") ;
 			break ;
-		case STATE_JUSTING:
+		case ON_NPC_ATTACK:
 			ani.Play("npc4_attack") ;
 			break;
-		case STATE_GET_DAMAGE:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc4_hurt") ;
 			break;
-		case STATE_APPEAR:
+		case ON_NPC_CRASH:
 			break ;
-		case STATE_DIE:
+		case ON_NPC_DIE:
 			ani.Play("npc0_die") ;
 			break ;
 		}
@@ -434,11 +434,11 @@ public class NpcGorilla : Npc {
 		power-=damager ;
 		if(power<=0)	{
 			power=0;
-			setState(STATE_DIE,false) ;
-		}	else if(state==STATE_GET_DAMAGE||state==STATE_JUSTING) {
-			setState(STATE_GET_DAMAGE,false) ;
+			setState(ON_NPC_DIE,false) ;
+		}	else if(state==ON_NPC_DAMAGE||state==ON_NPC_ATTACK) {
+			setState(ON_NPC_DAMAGE,false) ;
 		}	else {
-			setState(STATE_GET_DAMAGE,true) ;
+			setState(ON_NPC_DAMAGE,true) ;
 		}
 	}
 	

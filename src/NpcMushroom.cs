@@ -23,7 +23,7 @@ public class NpcMushroom : Npc
 		ani = this.GetComponent<tk2dAnimatedSprite> ();
 		ani.animationCompleteDelegate = (tk2dAnimatedSprite.AnimationCompleteDelegate)AnimationCompleteDelegate;
 		ani.Play ("npc0_move0");
-		this.setState (STATE.COME, false);
+		this.setState (ON_NPC_START, false);
 		this.power = 50;
 	}
 
@@ -48,7 +48,7 @@ public class NpcMushroom : Npc
 	}
 	private void move ()
 	{
-		if (this.state == STATE.MOVING) {
+		if (this.state == ON_NPC_MOVE) {
 			switch (this.direct) {
 			case 0:
 				if (this.transform.position.x <= 1) {
@@ -146,20 +146,20 @@ public class NpcMushroom : Npc
 			this.checkBlock ();
 		} else {
 			switch (this.state) {
-			case STATE.COME:
+			case ON_NPC_START:
 				if (this.transform.position.x <= 1) {
-					this.setState (STATE.MOVING, false);
+					this.setState (ON_NPC_MOVE, false);
 				} else {
 					this.transform.position -= speedX;
 				}
 				break;
-			case STATE.DAMAGE:
+			case ON_NPC_DAMAGE:
 				if (this.transform.position.x <= 1.35f) {
 					this.transform.position += this.damageSpeed;
 				}
 				this.checkBlock ();
 				break;
-			case STATE.DIE:
+			case ON_NPC_DIE:
 
                 if (this.indexAni >= GRManager.mushrommdie.Length)
                 {
@@ -182,7 +182,7 @@ public class NpcMushroom : Npc
 		if (this.shotBulletTime >= SHOTTIME) {
 			this.gameboard.createBulletNpc (this.transform.position, 0);
 			this.shotBulletTime = 0;
-			this.setState (STATE.ATTACKING, true);
+			this.setState (ON_NPC_ATTACK, true);
 		} else {
 			this.shotBulletTime += Time.deltaTime;
 		}
@@ -192,7 +192,7 @@ public class NpcMushroom : Npc
 	{
 		this.distance += GManager.Instance.getGameSpeed ();
 		if (this.blockFlag) {
-			if (this.state == STATE.DAMAGE) {
+			if (this.state == ON_NPC_DAMAGE) {
 				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, this.transform.position.y + GRManager.BOSS_BLOCK_GAP, 0));
 				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, this.transform.position.y - GRManager.BOSS_BLOCK_GAP, 0));
 			} else {
@@ -214,21 +214,21 @@ public class NpcMushroom : Npc
 	{
 		Debug.Log ("AnimationCompleteDelegate~! NpcMushroom");
 		switch (this.state) {
-		case STATE.MOVING:
+		case ON_NPC_MOVE:
 			break;
-		case STATE.COME:
+		case ON_NPC_START:
 			break;
-		case STATE.SLEEPING:
+		case OFF_NPC:
 			break;
-		case STATE.ATTACKING:
+		case ON_NPC_ATTACK:
 			this.backToState ();
 			break;
-		case STATE.DAMAGE:
+		case ON_NPC_DAMAGE:
 			this.backToState ();
 			break;
-		case STATE.COLLECT:
+		case ON_NPC_CRASH:
 			break;
-		case STATE.DIE:
+		case ON_NPC_DIE:
 			break;
 		}
 	}
@@ -238,23 +238,23 @@ public class NpcMushroom : Npc
 		string tag = theCollision.gameObject.tag;
 		if (tag.Equals ("herobullet")) {
 			switch (this.state) {
-			case STATE.SLEEPING:
+			case OFF_NPC:
 				break;
-			case STATE.COME:
+			case ON_NPC_START:
 				break;
-			case STATE.MOVING:
+			case ON_NPC_MOVE:
 				this.damage (1);
 				break;
-			case STATE.ATTACKING:
+			case ON_NPC_ATTACK:
 				this.damage (1);
 				break;
-			case STATE.DAMAGE:
+			case ON_NPC_DAMAGE:
 				this.damage (1);
 				break;
-			case STATE.COLLECT:
+			case ON_NPC_CRASH:
 				this.damage (1);
 				break;
-			case STATE.DIE:
+			case ON_NPC_DIE:
 				break;
 			}
 			   
@@ -268,24 +268,24 @@ public class NpcMushroom : Npc
 		}
 		this.state = npcState;
 		switch (this.state) {
-		case STATE.MOVING:
+		case ON_NPC_MOVE:
 			this.ani.Play ("npc0_move");
 			break;
-		case STATE.COME:
+		case ON_NPC_START:
 			this.ani.Play ("npc0_move");
 			break;
-		case STATE.SLEEPING:
+		case OFF_NPC:
 			break;
-		case STATE.ATTACKING:
+		case ON_NPC_ATTACK:
 			this.ani.Play ("npc0_attack");
 			break;
-		case STATE.DAMAGE:
+		case ON_NPC_DAMAGE:
 			this.ani.Play ("npc0_hurt");
 			gameboard.playBlockCrash();
 			break;
-		case STATE.COLLECT:
+		case ON_NPC_CRASH:
 			break;
-		case STATE.DIE:
+		case ON_NPC_DIE:
 			this.ani.Play ("npc0_die");
             this.indexAni = 0;
 			break;
@@ -299,23 +299,23 @@ public class NpcMushroom : Npc
 		this.state = this.stateSave;
 		this.stateSave = -1;
 		switch (this.state) {
-		case STATE.MOVING:
+		case ON_NPC_MOVE:
 			this.ani.Play ("npc0_move");
 			break;
-		case STATE.COME:
+		case ON_NPC_START:
 			this.ani.Play ("npc0_move");
 			break;
-		case STATE.SLEEPING:
+		case OFF_NPC:
 			break;
-		case STATE.ATTACKING:
+		case ON_NPC_ATTACK:
 			this.ani.Play ("npc0_attack");
 			break;
-		case STATE.DAMAGE:
+		case ON_NPC_DAMAGE:
 			this.ani.Play ("npc0_hurt");
 			break;
-		case STATE.COLLECT:
+		case ON_NPC_CRASH:
 			break;
-		case STATE.DIE:
+		case ON_NPC_DIE:
 			this.ani.Play ("npc0_die");
 			break;
 		}
@@ -326,12 +326,12 @@ public class NpcMushroom : Npc
 		this.power -= damager;
 		if (this.power <= 0) {
 			this.power = 0;
-   		   this.setState (STATE.DIE, false);
+   		   this.setState (ON_NPC_DIE, false);
 		} else {
-			if(this.state == STATE.DAMAGE || this.state == STATE.ATTACKING) {
-				this.setState (STATE.DAMAGE, false);
+			if(this.state == ON_NPC_DAMAGE || this.state == ON_NPC_ATTACK) {
+				this.setState (ON_NPC_DAMAGE, false);
 			} else {
-			this.setState (STATE.DAMAGE, true);
+			this.setState (ON_NPC_DAMAGE, true);
 			}
 		}
 	}

@@ -35,7 +35,7 @@ public class NpcSbird : Npc
 		ani = this.GetComponent<tk2dAnimatedSprite> ();
 		ani.animationCompleteDelegate = (tk2dAnimatedSprite.AnimationCompleteDelegate)AnimationCompleteDelegate;
 		ani.Play ("npc1_move_walk");
-		this.setState (STATE.COME, false);
+		this.setState (ON_NPC_START, false);
 		this.power = 60;
 	}
 
@@ -61,7 +61,7 @@ public class NpcSbird : Npc
 
 	private void move ()
 	{
-		if (this.state == STATE.MOVING) {
+		if (this.state == ON_NPC_MOVE) {
 			switch (this.moveState) {
 			case 3:
 				if (this.transform.position.x <= 1) {
@@ -169,9 +169,9 @@ public class NpcSbird : Npc
 			this.checkBlock ();
 		} else {
 			switch (this.state) {
-			case STATE.COME:
+			case ON_NPC_START:
 				if (this.transform.position.x <= 1) {
-					this.setState (STATE.MOVING, false);
+					this.setState (ON_NPC_MOVE, false);
 					this.setMoveState (6);
 					this.transform.rotation = Quaternion.identity;
 				} else {
@@ -179,7 +179,7 @@ public class NpcSbird : Npc
 					this.transform.Rotate (0, 0, 360 * Time.deltaTime * 2);
 				}
 				break; 
-			case STATE.DIE:
+			case ON_NPC_DIE:
 			        
                 if (this.indexAni >= GRManager.mushrommdie.Length)
                 {
@@ -202,7 +202,7 @@ public class NpcSbird : Npc
 		if (this.shotBulletTime >= SHOTTIME) {
 			this.gameboard.createBulletNpc (this.transform.position + addPositBullet, 1);
 			this.shotBulletTime = 0;
-			this.setState (STATE.ATTACKING, true);
+			this.setState (ON_NPC_ATTACK, true);
 		} else {
 			this.shotBulletTime += Time.deltaTime;
 		}
@@ -212,7 +212,7 @@ public class NpcSbird : Npc
 	{
 		this.distance += GManager.Instance.getGameSpeed ();
 		if (this.blockFlag) {
-			if (this.state == STATE.DAMAGE) {
+			if (this.state == ON_NPC_DAMAGE) {
 				if (this.gameboard.NpcBlockNum <= 20) {
 					this.gameboard.createBossBlock (this.transform.position, 2, 0, BlockController.BOSS_CIRCLE, this.transform);
 				}
@@ -238,21 +238,21 @@ public class NpcSbird : Npc
 	{
 		Debug.Log ("AnimationCompleteDelegate~! NpcMushroom");
 		switch (this.state) {
-		case STATE.MOVING:
+		case ON_NPC_MOVE:
 			break;
-		case STATE.COME:
+		case ON_NPC_START:
 			break;
-		case STATE.SLEEPING:
+		case OFF_NPC:
 			break;
-		case STATE.ATTACKING:
+		case ON_NPC_ATTACK:
 			this.backToState ();
 			break;
-		case STATE.DAMAGE:
+		case ON_NPC_DAMAGE:
 			this.backToState ();
 			break;
-		case STATE.COLLECT:
+		case ON_NPC_CRASH:
 			break;
-		case STATE.DIE:
+		case ON_NPC_DIE:
 			break;
 		}
 	}
@@ -262,23 +262,23 @@ public class NpcSbird : Npc
 		string tag = theCollision.gameObject.tag;
 		if (tag.Equals ("herobullet")) {
 			switch (this.state) {
-			case STATE.SLEEPING:
+			case OFF_NPC:
 				break;
-			case STATE.COME:
+			case ON_NPC_START:
 				break;
-			case STATE.MOVING:
+			case ON_NPC_MOVE:
 				this.damage (1);
 				break;
-			case STATE.ATTACKING:
+			case ON_NPC_ATTACK:
 				this.damage (1);
 				break;
-			case STATE.DAMAGE:
+			case ON_NPC_DAMAGE:
 				this.damage (1);
 				break;
-			case STATE.COLLECT:
+			case ON_NPC_CRASH:
 				this.damage (1);
 				break;
-			case STATE.DIE:
+			case ON_NPC_DIE:
 				break;
 			}
 
@@ -292,23 +292,23 @@ public class NpcSbird : Npc
 		}
 		this.state = npcState;
 		switch (this.state) {
-		case STATE.MOVING:
+		case ON_NPC_MOVE:
 			this.ani.Play ("npc1_move_walk");
 			break;
-		case STATE.COME:
+		case ON_NPC_START:
 			this.ani.Play ("npc1_move_walk");
 			break;
-		case STATE.SLEEPING:
+		case OFF_NPC:
 			break;
-		case STATE.ATTACKING:
+		case ON_NPC_ATTACK:
 			this.ani.Play ("npc1_attack");
 			break;
-		case STATE.DAMAGE:
+		case ON_NPC_DAMAGE:
 			this.ani.Play ("npc1_hurt");
 			break;
-		case STATE.COLLECT:
+		case ON_NPC_CRASH:
 			break;
-		case STATE.DIE:
+		case ON_NPC_DIE:
 			this.indexAni = 0;
 			this.ani.Play ("npc1_die");
 			break;
@@ -345,23 +345,23 @@ public class NpcSbird : Npc
 		this.state = this.stateSave;
 		this.stateSave = -1;
 		switch (this.state) {
-		case STATE.MOVING:
+		case ON_NPC_MOVE:
 			this.ani.Play ("npc1_move_walk");
 			break;
-		case STATE.COME:
+		case ON_NPC_START:
 			this.ani.Play ("npc1_move_walk");
 			break;
-		case STATE.SLEEPING:
+		case OFF_NPC:
 			break;
-		case STATE.ATTACKING:
+		case ON_NPC_ATTACK:
 			this.ani.Play ("npc1_attack");
 			break;
-		case STATE.DAMAGE:
+		case ON_NPC_DAMAGE:
 			this.ani.Play ("npc1_hurt");
 			break;
-		case STATE.COLLECT:
+		case ON_NPC_CRASH:
 			break;
-		case STATE.DIE:
+		case ON_NPC_DIE:
 			this.ani.Play ("npc1_die");
 			break;
 		}
@@ -372,12 +372,12 @@ public class NpcSbird : Npc
 		this.power -= damager;
 		if (this.power <= 0) {
 			this.power = 0;
-			this.setState (STATE.DIE, false);
+			this.setState (ON_NPC_DIE, false);
 		} else {
-			if (this.state == STATE.DAMAGE || this.state == STATE.ATTACKING) {
-				this.setState (STATE.DAMAGE, false);
+			if (this.state == ON_NPC_DAMAGE || this.state == ON_NPC_ATTACK) {
+				this.setState (ON_NPC_DAMAGE, false);
 			} else {
-				this.setState (STATE.DAMAGE, true);
+				this.setState (ON_NPC_DAMAGE, true);
 			}
 		}
 	}

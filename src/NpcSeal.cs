@@ -82,7 +82,7 @@ public class NpcSeal : Npc  {
 		ani.Play("npc2_move_walk");
 		
 		transform.position +=  new Vector3(-0.5f, 0, 0);
-		setState(NPC_SHOW, false);
+		setState(ON_NPC_START, false);
 		power = 70;
 		
 		bossColor = ani.GetComponent<tk2dSprite>().color;
@@ -111,7 +111,7 @@ public class NpcSeal : Npc  {
     /////////////移动控制
     ///////////////////////////////////////////////////////
 	private void move () { 
-		if (state == MOVE) {
+		if (state == ON_NPC_MOVE) {
 			switch (moveState) {
 				
 				case MOVE_DOWN_LEFT:
@@ -282,7 +282,7 @@ public class NpcSeal : Npc  {
 		} else {
 			switch(state){
 				
-			case NPC_SHOW:
+			case ON_NPC_START:
 				bossVisibleProcess(true);
 				break;
 				
@@ -305,11 +305,11 @@ public class NpcSeal : Npc  {
 				}
 				break;
 				
-			case HURT:
+			case ON_NPC_DAMAGE:
 				checkBullet();
 				break;
 				
-			case NPC_DIE:
+			case ON_NPC_DIE:
 				if(indexAni >= GRManager.mushrommdie.Length){
 					transform.position += dieSpeed;
 					if(transform.position.x >= 1.5f || transform.position.y <=0){
@@ -368,7 +368,7 @@ public class NpcSeal : Npc  {
 				if(indexBoss >= indexBossMax){	
 					ani.GetComponent<tk2dSprite>().color = END_COLOR;
 					showboss = false;
-					setState(MOVE, false);
+					setState(ON_NPC_MOVE, false);
 					setMoveState(MOVE_LEFT);
 				}else{
 					ani.GetComponent<tk2dSprite>().color = ani.GetComponent<tk2dSprite>().color + SPEED_BOSS_COLOR;
@@ -411,7 +411,7 @@ public class NpcSeal : Npc  {
 			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_SEAL1);
 			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_SEAL2);
 			shotBulletTime = 0;
-			setState (SHOT, true);
+			setState (ON_NPC_ATTACK, true);
 		} else {
 			shotBulletTime += Time.deltaTime;
 		}
@@ -426,7 +426,7 @@ public class NpcSeal : Npc  {
 		distance += GManager.Instance.getGameSpeed ();
 		
 		if (blockFlag) {
-			if(state == HURT){//当前状态是 HURT 时不产生
+			if(state == ON_NPC_DAMAGE){//当前状态是 ON_NPC_DAMAGE 时不产生
 			}else{
 				int col = Random.Range(0, 14);
 				float posY = 1 - (Random.Range(0, (int)(20)) + 1) * 0.04375f;
@@ -454,21 +454,21 @@ public class NpcSeal : Npc  {
 		Util.print(className, "AnimationCompleteDelegate~! ");
 		
 		switch(state){		
-		case NPC_SHOW:
+		case ON_NPC_START:
 			gate.scale = START_SCALE;
 			break;
-		case MOVE:
+		case ON_NPC_MOVE:
 			break;
-		case SHOT://正在发射炮弹状态
+		case ON_NPC_ATTACK://正在发射炮弹状态
 			backToState();
 			break;
-		case HURT://正在受伤状态
+		case ON_NPC_DAMAGE://正在受伤状态
 			backToState();
 			break;
-		case NPC_HIDE:
+		case OFF_NPC:
 
 			break;
-		case NPC_DIE:
+		case ON_NPC_DIE:
 			
 			break;
 		}
@@ -482,30 +482,30 @@ public class NpcSeal : Npc  {
 		if (colliderTag.Equals(GConst.TAG_HERO_BULLET)) {
 			switch (state) {
 
-				case NPC_HIDE:
+				case OFF_NPC:
 					//NONE ACTION
 					break;
 					
-				case NPC_SHOW:
+				case ON_NPC_START:
 					//NONE ACTION
 					break;
 
-				case MOVE:
+				case ON_NPC_MOVE:
 					damage(1);
 					break;
-				case SHOT:
-					damage(1);
-					break;
-
-				case HURT:
+				case ON_NPC_ATTACK:
 					damage(1);
 					break;
 
-				case MATRIAL:
+				case ON_NPC_DAMAGE:
 					damage(1);
 					break;
 
-				case NPC_DIE:
+				case ON_NPC_CRASH:
+					damage(1);
+					break;
+
+				case ON_NPC_DIE:
 					
 					break;
 			}
@@ -527,24 +527,24 @@ public class NpcSeal : Npc  {
 		}
 		state = npcState;
 		switch (state){
-		case NPC_HIDE:
+		case OFF_NPC:
 			break;
-		case NPC_SHOW:
+		case ON_NPC_START:
 			openGate();
 			ani.Play("npc2_move_walk");
 			break;
-		case MOVE:
+		case ON_NPC_MOVE:
 			ani.Play("npc2_move_walk");
 			break;
-		case SHOT:
+		case ON_NPC_ATTACK:
 			ani.Play("npc2_attack");
 			break;
-		case HURT:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc2_hurt");
 			break;
-		case MATRIAL:
+		case ON_NPC_CRASH:
 			break;
-		case NPC_DIE:
+		case ON_NPC_DIE:
 			indexAni = 0;
 			ani.Play("npc2_die");
 			break;
@@ -590,30 +590,30 @@ public class NpcSeal : Npc  {
 	public void backToState(){
 		Util.print(className, "state:" + state + ":stateSave:" + stateSave);
 		if(stateSave == -1){
-			state = MOVE;
+			state = ON_NPC_MOVE;
 		}else{
 			state = stateSave;
 		}
 		stateSave = -1;
 		
 		switch(state){
-		case NPC_HIDE:
+		case OFF_NPC:
 			break;
-		case NPC_SHOW:
+		case ON_NPC_START:
 			ani.Play("npc2_move_walk");
 			break;
-		case MOVE:
+		case ON_NPC_MOVE:
 			ani.Play("npc2_move_walk");
 			break;
-		case SHOT:
+		case ON_NPC_ATTACK:
 			ani.Play("npc2_attack");
 			break;
-		case HURT:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc2_hurt");
 			break;
-		case MATRIAL:
+		case ON_NPC_CRASH:
 			break;
-		case NPC_DIE:
+		case ON_NPC_DIE:
 			ani.Play("npc2_die");
 			break;
 		}
@@ -626,12 +626,12 @@ public class NpcSeal : Npc  {
 		power = power - damager;
 		if(power <= 0){
 			power = 0;
-			setState(NPC_DIE, false);
+			setState(ON_NPC_DIE, false);
 		}else{
-			if(state == HURT || state == SHOT){
-				setState(HURT, false);
-			}else if(state == MOVE){
-				setState(HURT, true);
+			if(state == ON_NPC_DAMAGE || state == ON_NPC_ATTACK){
+				setState(ON_NPC_DAMAGE, false);
+			}else if(state == ON_NPC_MOVE){
+				setState(ON_NPC_DAMAGE, true);
 			}
 			if(power % 10 == 0){
 				setState(ON_NPC_HIDE, false);

@@ -61,7 +61,7 @@ public class NpcWolf : Npc {
 		ani.animationCompleteDelegate = AnimationCompleteDelegate;
 		ani.Play("npc3_move_walk");
 		
-		setState(NPC_SHOW, false);
+		setState(ON_NPC_START, false);
 		power = 80;
 	}
 	
@@ -93,7 +93,7 @@ public class NpcWolf : Npc {
     /////////////移动控制
     ///////////////////////////////////////////////////////
 	private void move () { 
-		if (state == MOVE) {
+		if (state == ON_NPC_MOVE) {
 			switch (moveState) {
 				
 				case MOVE_DOWN_LEFT:
@@ -264,20 +264,20 @@ public class NpcWolf : Npc {
 		} else {
 			switch(state){
 				
-			case NPC_SHOW:
+			case ON_NPC_START:
 				if(transform.position.x <= minX){
-					setState(MOVE, false);
+					setState(ON_NPC_MOVE, false);
 					setMoveState(MOVE_DOWN_RIGHT);
 				}else{
 					transform.position -= speedX;
 				}
 				break;
 				
-			case HURT:
+			case ON_NPC_DAMAGE:
 				checkBullet();
 				break;
 				
-			case NPC_DIE:
+			case ON_NPC_DIE:
 				if(indexAni >= GRManager.mushrommdie.Length){
 					transform.position += dieSpeed;
 					if(transform.position.x >= 1.5f || transform.position.y <=0){
@@ -301,7 +301,7 @@ public class NpcWolf : Npc {
 		if (shotBulletTime >= SHOTTIME) {
 			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_WOLF);
 			shotBulletTime = 0;
-			setState (SHOT, true);
+			setState (ON_NPC_ATTACK, true);
 		} else {
 			shotBulletTime += Time.deltaTime;
 		}
@@ -315,7 +315,7 @@ public class NpcWolf : Npc {
 		distance = distance + GManager.Instance.getGameSpeed ();
 
 		if (blockFlag) {
-			if(state == HURT){//当前状态是 HURT 时不产生
+			if(state == ON_NPC_DAMAGE){//当前状态是 ON_NPC_DAMAGE 时不产生
 			}else{
 				int col = Random.Range(0, 14);
 				float posY = 1 - (Random.Range(0, 20) + 1) * 0.04375f;
@@ -344,15 +344,15 @@ public class NpcWolf : Npc {
 		
 		switch(state){		
 
-		case MOVE:
+		case ON_NPC_MOVE:
 			break;
-		case SHOT:
+		case ON_NPC_ATTACK:
 			backToState();
 			break;
-		case HURT:
+		case ON_NPC_DAMAGE:
 			backToState();
 			break;
-		case NPC_DIE:
+		case ON_NPC_DIE:
 
 			break;
 		}
@@ -366,25 +366,25 @@ public class NpcWolf : Npc {
 		if (colliderTag.Equals(GConst.TAG_HERO_BULLET)) {
 			switch (state) {
 				
-				case NPC_SHOW:
+				case ON_NPC_START:
 					break;
 
-				case MOVE:
+				case ON_NPC_MOVE:
 					damage(1);
 					break;
-				case SHOT:
-					damage(1);
-					break;
-
-				case HURT:
+				case ON_NPC_ATTACK:
 					damage(1);
 					break;
 
-				case MATRIAL:
+				case ON_NPC_DAMAGE:
 					damage(1);
 					break;
 
-				case NPC_DIE:
+				case ON_NPC_CRASH:
+					damage(1);
+					break;
+
+				case ON_NPC_DIE:
 					
 					break;
 			}
@@ -401,23 +401,23 @@ public class NpcWolf : Npc {
 		}
 		state = npcState;
 		switch (state){
-		case NPC_HIDE:
+		case OFF_NPC:
 			break;
-		case NPC_SHOW:
+		case ON_NPC_START:
 			ani.Play("npc3_move_walk");
 			break;
-		case MOVE:
+		case ON_NPC_MOVE:
 			ani.Play("npc3_move_walk");
 			break;
-		case SHOT:
+		case ON_NPC_ATTACK:
 			ani.Play("npc3_attack");
 			break;
-		case HURT:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc3_hurt");
 			break;
-		case MATRIAL:
+		case ON_NPC_CRASH:
 			break;
-		case NPC_DIE:
+		case ON_NPC_DIE:
 			indexAni = 0;
 			ani.Play("npc3_die");
 			break;
@@ -426,30 +426,30 @@ public class NpcWolf : Npc {
 	
 	public void backToState(){
 		if(stateSave == -1){
-			state = MOVE;
+			state = ON_NPC_MOVE;
 		}else{
 			state = stateSave;
 		}
 		stateSave = -1;
 		
 		switch(state){
-		case NPC_HIDE:
+		case OFF_NPC:
 			break;
-		case NPC_SHOW:
+		case ON_NPC_START:
 			ani.Play("npc3_move_walk");
 			break;
-		case MOVE:
+		case ON_NPC_MOVE:
 			ani.Play("npc3_move_walk");
 			break;
-		case SHOT:
+		case ON_NPC_ATTACK:
 			ani.Play("npc3_attack");
 			break;
-		case HURT:
+		case ON_NPC_DAMAGE:
 			ani.Play("npc3_hurt");
 			break;
-		case MATRIAL:
+		case ON_NPC_CRASH:
 			break;
-		case NPC_DIE:
+		case ON_NPC_DIE:
 			ani.Play("npc3_die");
 			break;
 		}
@@ -480,12 +480,12 @@ public class NpcWolf : Npc {
 		power = power - damager;
 		if(power <= 0){
 			power = 0;
-			setState(NPC_DIE, false);
+			setState(ON_NPC_DIE, false);
 		}else{
-			if(state == HURT || state == SHOT){
-				setState(HURT, false);
+			if(state == ON_NPC_DAMAGE || state == ON_NPC_ATTACK){
+				setState(ON_NPC_DAMAGE, false);
 			}else{
-				setState(HURT, true);
+				setState(ON_NPC_DAMAGE, true);
 			}
 			if(bossType == ROOT_BOSS){
 				if(power == 70){
