@@ -55,7 +55,7 @@ public class BlockController : MonoBehaviour
     }
     void FixedUpdate()
     {
-        if (gameboard != null && gameboard.gameState != 0)
+        if (gameboard != null && gameboard.gameState != GameBoard.GAME_ON)
             return;
 
         if (this.transform.position.x <= -0.125f)

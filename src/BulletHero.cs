@@ -70,7 +70,7 @@ public class BulletHero : Bullet {
 
     void FixedUpdate() {
 
-        if (gameboard != null && gameboard.gameState != 0) {
+        if (gameboard != null && gameboard.gameState != GameBoard.GAME_ON) {
             return;
         }
         if (this.transform.position.x >= 1.5f || this.transform.position.x < 0f || this.transform.position.y >= 1f || this.transform.position.y <= 0f) {

@@ -45,7 +45,7 @@ public class BulletNpc : Bullet {
 
     void FixedUpdate() {
 
-        if (gameboard != null && gameboard.gameState != 0) {
+        if (gameboard != null && gameboard.gameState != GameBoard.GAME_ON) {
             return;
         }
         if (this.transform.position.x <= 0f) {

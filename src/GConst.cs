@@ -1,7 +1,5 @@
 public class GConst {
 	
-	public const int GAME_STATE_GAMING = GameBoard.GAME_ON;
-	
 	public const string TAG_HERO_BULLET = "herobullet";
 	
 	public const int BULLET_TYPE_ENEMEY_NPC_MUSHROOM = BulletNpc.BULLET_SEAL;

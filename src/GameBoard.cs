@@ -12,9 +12,6 @@ public class GameBoard : MonoBehaviour {
 	public const int GAME_SELECT_HURT = 4;
 	public const int GAME_GOTO_BODY = 5;
 	
-	public const int STATE_PLAYING = GAME_ON;
-	public const int GAME_STATE_START = GAME_ON;
-	
 	public const float GAME_MAX_HEIGHT = 1f;
 	public const float GAME_MAX_WIDTH = 1f;
 	

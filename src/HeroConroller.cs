@@ -144,7 +144,7 @@ public class HeroConroller : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        if (gameboard.gameState == 0)
+        if (gameboard.gameState == GameBoard.GAME_ON)
         {
             process();
         }
@@ -371,7 +371,7 @@ public class HeroConroller : MonoBehaviour
 
 	public void checkBulletHero()
 	{
-        if (gameboard.gameState != 0)
+        if (gameboard.gameState != GameBoard.GAME_ON)
         {
             return;
         }
@@ -515,7 +515,7 @@ public class HeroConroller : MonoBehaviour
     }
     public void checkArmHero()
     {
-        if (gameboard.gameState != 0)
+        if (gameboard.gameState != GameBoard.GAME_ON)
             return;
 
         if (armItemTime >= armItemTimeMax)

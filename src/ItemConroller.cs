@@ -54,7 +54,7 @@ public class ItemConroller : MonoBehaviour {
     }
 
     void FixedUpdate() {
-        if (gameboard != null && gameboard.gameState != 0) {
+        if (gameboard != null && gameboard.gameState != GameBoard.GAME_ON) {
             return;
         }
         if (this.transform.position.x <= -0.125f) {

@@ -53,7 +53,7 @@ public class NpcBbird : Npc {
 	}
 	
 	void FixedUpdate() {
-		if(gameboard.gameState == GameBoard.GAME_STATE_START) {
+		if(gameboard.gameState == GameBoard.GAME_ON) {
 			move() ;
 		}
 		

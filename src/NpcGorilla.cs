@@ -62,7 +62,7 @@ public class NpcGorilla : Npc {
 	}
 	
 	void FixedUpdate() {
-		if(gameboard.gameState == GameBoard.GAME_STATE_START) {
+		if(gameboard.gameState == GameBoard.GAME_ON) {
 			move() ;
 		}
 		

@@ -55,7 +55,7 @@ public class NpcMummy : Npc {
 	}
 	
 	void FixedUpdate() {
-		if(gameboard.gameState == GameBoard.GAME_STATE_START) {
+		if(gameboard.gameState == GameBoard.GAME_ON) {
 			move() ;
 		}
 		

@@ -42,7 +42,7 @@ public class NpcMushroom : Npc
 
 	void FixedUpdate ()
 	{
-		if (this.gameboard.gameState == GameBoard.STATE_PLAYING) {
+		if (this.gameboard.gameState == GameBoard.GAME_ON) {
 			this.move ();
 		}
 	}

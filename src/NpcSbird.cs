@@ -54,7 +54,7 @@ public class NpcSbird : Npc
 
 	void FixedUpdate ()
 	{
-		if (this.gameboard.gameState == GameBoard.STATE_PLAYING) {
+		if (this.gameboard.gameState == GameBoard.GAME_ON) {
 			this.move ();
 		}
 	}

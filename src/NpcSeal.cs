@@ -101,7 +101,7 @@ public class NpcSeal : Npc  {
 	}
 	
 	void FixedUpdate(){
-		if(gameboard.gameState == GConst.GAME_STATE_GAMING){
+		if(gameboard.gameState == GameBoard.GAME_ON){
 			move();
 		}
 	}

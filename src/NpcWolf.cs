@@ -83,7 +83,7 @@ public class NpcWolf : Npc {
 	}
 	
 	void FixedUpdate(){
-		if(gameboard.gameState == GConst.GAME_STATE_GAMING){
+		if(gameboard.gameState == GameBoard.GAME_ON){
 			move();
 		}
 	}

@@ -112,7 +112,7 @@ public class PopupController : MonoBehaviour {
         popups[popupMode].transform.position = showPosit;
         popupBase.transform.position = showPosit;
 
-        gameboard.setGameState(1);
+        gameboard.setGameState(GameBoard.GAME_PAUSE);
     }
     public void stopPopup()
     {
@@ -126,7 +126,7 @@ public class PopupController : MonoBehaviour {
     public void gameContinue()
     {
         stopPopup();
-        gameboard.setGameState(0);
+        gameboard.setGameState(GameBoard.GAME_ON);
     }
     public void gameRestart()
     {
