@@ -13,15 +13,10 @@ public class GManager {
 	public const short START_NPC = 40;
 	public const short END_NPC = 59;
 	
-	public const int PETER = 0;
-	public const int JOICE = 1;
-	public const int JIMMY = 2;
-	public const int JACK = 3;
-	
-	public const int HERO_PETER = PETER;
-	public const int HERO_JOICE = JOICE;
-	public const int HERO_JIMMY = JIMMY;
-	public const int HERO_JACK = JACK;
+	public const int HERO_PETER = 0;
+	public const int HERO_JOICE = 1;
+	public const int HERO_JIMMY = 2;
+	public const int HERO_JACK = 3;
 	
 	public const int PRIZE_NONE = 0;
 	public const int PRIZE_BRONZE = 1;

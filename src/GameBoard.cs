@@ -217,16 +217,16 @@ public class GameBoard : MonoBehaviour {
 	public void gameStart () {
 		hero.setAction(2);
 		switch(GManager.Instance.IndexHero) {
-		case 3 :
+		case GManager.HERO_JACK :
 			mapHero.spriteId = mapHero.GetSpriteIdByName("jack_0");
 			break;
-		case 2 :
+		case GManager.HERO_JIMMY :
 			mapHero.spriteId = mapHero.GetSpriteIdByName("jimmy_0");
 			break;
-		case 1 :
+		case GManager.HERO_JOICE :
 			mapHero.spriteId = mapHero.GetSpriteIdByName("nana_0");
 			break;
-		case 0 :
+		case GManager.HERO_PETER :
 			mapHero.spriteId = mapHero.GetSpriteIdByName("peter_0");
 			break;
 		}
@@ -988,16 +988,16 @@ public class GameBoard : MonoBehaviour {
 			
 			
 			switch(GManager.Instance.IndexHero) {
-			case 3 :
+			case GManager.HERO_JACK :
 				selectedHero.Play ("jack_fly_down");
 				break;
-			case 2 :
+			case GManager.HERO_JIMMY :
 				selectedHero.Play ("jimmy_fly_down");
 				break;
-			case 1 :
+			case GManager.HERO_JOICE :
 				selectedHero.Play ("joice_fly_down");
 				break;
-			case 0 :
+			case GManager.HERO_PETER :
 				selectedHero.Play ("peter_fly_down");
 				break;
 			}
@@ -1099,16 +1099,16 @@ public class GameBoard : MonoBehaviour {
 			}
 			
 			switch(GManager.Instance.IndexHero) {
-			case 3 :
+			case GManager.HERO_JACK :
 				selectHero.Play ("jack_fly_down");
 				break;
-			case 2 :
+			case GManager.HERO_JIMMY :
 				selectHero.Play ("jimmy_fly_down");
 				break;
-			case 1 :
+			case GManager.HERO_JOICE :
 				selectHero.Play ("joice_fly_down");
 				break;
-			case 0 :
+			case GManager.HERO_PETER :
 				selectHero.Play ("peter_fly_down");
 				break;
 			}

@@ -121,16 +121,16 @@ public class HeroConroller : MonoBehaviour
         armTime.color = GRManager.COLOR_ARMTIME[GManager.Instance.IndexHero];
         switch (GManager.Instance.IndexHero)
         {
-            case 0:
+            case GManager.HERO_PETER:
                 armSprite.spriteId = armSprite.GetSpriteIdByName("peter_helmet");
                 break;
-            case 1:
+            case GManager.HERO_JOICE:
                 armSprite.spriteId = armSprite.GetSpriteIdByName("nana_helmet");
                 break;
-            case 2:
+            case GManager.HERO_JIMMY:
                 armSprite.spriteId = armSprite.GetSpriteIdByName("jimmy_helmet");
                 break;
-            case 3:
+            case GManager.HERO_JACK:
                 armSprite.spriteId = armSprite.GetSpriteIdByName("jack_helmet");
                 break;
         }
@@ -393,7 +393,7 @@ public class HeroConroller : MonoBehaviour
 		{
             switch (GManager.Instance.IndexHero)
             {
-                case 0:
+                case GManager.HERO_PETER:
                     switch (indexBullet)
                     {
                         case 0:
@@ -416,7 +416,7 @@ public class HeroConroller : MonoBehaviour
                             break;
                     }
                     break;
-                case 1:
+                case GManager.HERO_JOICE:
                     switch (indexBullet)
                     {
                         case 0:
@@ -439,7 +439,7 @@ public class HeroConroller : MonoBehaviour
                             break;
                     }
                     break;
-                case 2:
+                case GManager.HERO_JIMMY:
                     switch (indexBullet)
                     {
                         case 0:
@@ -462,7 +462,7 @@ public class HeroConroller : MonoBehaviour
                             break;
                     }
                     break;
-                case 3:
+                case GManager.HERO_JACK:
                     switch (indexBullet)
                     {
                         case 0:
@@ -601,16 +601,16 @@ public class HeroConroller : MonoBehaviour
     {
         switch (GManager.Instance.IndexHero)
         {
-            case 0:
+            case GManager.HERO_PETER:
                 ani.Play("peter_" + name);
                 break;
-            case 1:
+            case GManager.HERO_JOICE:
                 ani.Play("joice_" + name);
                 break;
-            case 2:
+            case GManager.HERO_JIMMY:
                 ani.Play("jimmy_" + name);
                 break;
-            case 3:
+            case GManager.HERO_JACK:
                 ani.Play("jack_" + name);
                 break;
         }

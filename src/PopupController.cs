@@ -86,16 +86,16 @@ public class PopupController : MonoBehaviour {
                 txtThemeTotal.Commit();
                 switch (GManager.Instance.IndexFriend)
                 {
-                    case 0:
+                    case GManager.BOY:
                         themClearFriend.spriteId = themClearFriend.GetSpriteIdByName("boyhealth");
                         break;
-                    case 1:
+                    case GManager.GIRL:
                         themClearFriend.spriteId = themClearFriend.GetSpriteIdByName("girlhealth");
                         break;
-                    case 2:
+                    case GManager.GRANDFA:
                         themClearFriend.spriteId = themClearFriend.GetSpriteIdByName("grandfahealth");
                         break;
-                    case 3:
+                    case GManager.GRANDMA:
                         themClearFriend.spriteId = themClearFriend.GetSpriteIdByName("grandmahealth");
                         break;
                 }

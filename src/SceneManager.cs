@@ -204,36 +204,36 @@ public class SceneManager : MonoBehaviour
 		Util.print(className,"selectBoy");
 		// Goes on to ailment selection only when checkRockFriend returns false. Otherwise the
 		// companion index stays as it was.
-		if(!GManager.Instance.checkRockFriend(0))
+		if(!GManager.Instance.checkRockFriend(GManager.BOY))
 		{
-		GManager.Instance.IndexFriend = 0;
+		GManager.Instance.IndexFriend = GManager.BOY;
 		this.gameboard.gotoSelectHurt();
 		}
 	}
 	
 	public void selectGirl() {
 		Util.print(className,"selectGirl");
-		if(!GManager.Instance.checkRockFriend(1))
+		if(!GManager.Instance.checkRockFriend(GManager.GIRL))
 		{
-			GManager.Instance.IndexFriend = 1;
+			GManager.Instance.IndexFriend = GManager.GIRL;
 			this.gameboard.gotoSelectHurt();
 		}
 	}
 	
 	public void selectGrandfa() {
 		Util.print(className,"selectGrandfa");
-		if(!GManager.Instance.checkRockFriend(2))
+		if(!GManager.Instance.checkRockFriend(GManager.GRANDFA))
 		{
-			GManager.Instance.IndexFriend = 2;
+			GManager.Instance.IndexFriend = GManager.GRANDFA;
 			this.gameboard.gotoSelectHurt();
 		}
 	}
 	
 	public void selectGrandma() {
 		Util.print(className,"selectGrandma");
-		if(!GManager.Instance.checkRockFriend(3))
+		if(!GManager.Instance.checkRockFriend(GManager.GRANDMA))
 		{
-			GManager.Instance.IndexFriend = 3;
+			GManager.Instance.IndexFriend = GManager.GRANDMA;
 			this.gameboard.gotoSelectHurt();
 		}
 	}
