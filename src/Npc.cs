@@ -67,9 +67,9 @@ public class Npc : MonoBehaviour {
     /// <summary>
     /// the box a boss moves in
     /// </summary>
-    public const float minX = GRData.gameMinWidth;
-    public const float maxX = GRData.gameMaxWidth;
-    public const float maxHeight = GRData.gameMaxHeight;
+    public const float minX = 1f;
+    public const float maxX = 1.35f;
+    public const float maxHeight = 0.8f;
     /// <summary>
     /// distance between two boss walls
     /// </summary>

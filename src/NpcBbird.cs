@@ -65,7 +65,7 @@ public class NpcBbird : Npc {
 			//State Order-- Move in,Move in state,Change moveState---------------
 			switch(moveState) {
 			case MOVE_DOWN_LEFT:
-				if(this.transform.position.x<=GRData.gameMinWidth) {
+				if(this.transform.position.x<=minX) {
 					switch(Random.Range(0,2)) {
 					case 0:
 						setMoveState(MOVE_DOWN_RIGHT) ;
@@ -90,7 +90,7 @@ public class NpcBbird : Npc {
 				}
 				break ;
 			case MOVE_DOWN_RIGHT:
-				if(this.transform.position.x>=GRData.gameMaxWidth) {
+				if(this.transform.position.x>=maxX) {
 					switch(Random.Range(0,2)) {
 					case 0:
 						setMoveState(MOVE_DOWN_LEFT) ;
@@ -115,7 +115,7 @@ public class NpcBbird : Npc {
 				}
 				break ;
 			case MOVE_UP:
-				if(this.transform.position.y>=GRData.gameMaxHeight) {
+				if(this.transform.position.y>=maxHeight) {
 					upDistance=0;
 					switch(Random.Range(0,2)) {
 					case 0:
@@ -147,7 +147,7 @@ public class NpcBbird : Npc {
 				}
 				break ;
 			case MOVE_LEFT:
-				if(this.transform.position.x<=GRData.gameMinWidth) {
+				if(this.transform.position.x<=minX) {
 					switch(Random.Range(0,3)) {
 					case 0:
 						setMoveState(MOVE_DOWN_RIGHT) ;
@@ -164,7 +164,7 @@ public class NpcBbird : Npc {
 				}
 				break ;
 			case MOVE_RIGHT:
-				if(this.transform.position.x>=GRData.gameMaxWidth) {
+				if(this.transform.position.x>=maxX) {
 					switch(Random.Range(0,3)) {
 					case 0:
 						setMoveState(MOVE_DOWN_LEFT) ;
@@ -194,7 +194,7 @@ public class NpcBbird : Npc {
 				case MOVE_LEFT:
 					break;
 				case MOVE_RIGHT:
-					if(this.transform.position.x >= GRData.gameMaxWidth) {
+					if(this.transform.position.x >= maxX) {
 						setMoveState(MOVE_LEFT);
 					}
 					break ;
@@ -351,8 +351,8 @@ public class NpcBbird : Npc {
 			break ;
 		case MOVE_UP:
 			upDistance = Random.Range(0.3f,0.7f);
-			if(this.transform.position.y+upDistance>=GRData.gameMaxHeight) {
-				upDistance=GRData.gameMaxHeight;
+			if(this.transform.position.y+upDistance>=maxHeight) {
+				upDistance=maxHeight;
 			}
 			break ;
 		case MOVE_LEFT:

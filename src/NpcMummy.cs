@@ -67,7 +67,7 @@ public class NpcMummy : Npc {
 			//State Order-- Move in,Move in state,Change moveState---------------
 			switch(moveState) {
 			case MOVE_DOWN_LEFT:
-				if(this.transform.position.x<=GRData.gameMinWidth) {
+				if(this.transform.position.x<=minX) {
 					switch(Random.Range(0,2)) {
 					case 0:
 						setMoveState(MOVE_DOWN_RIGHT) ;
@@ -92,7 +92,7 @@ public class NpcMummy : Npc {
 				}
 				break ;
 			case MOVE_DOWN_RIGHT:
-				if(this.transform.position.x>=GRData.gameMaxWidth) {
+				if(this.transform.position.x>=maxX) {
 					switch(Random.Range(0,2)) {
 					case 0:
 						setMoveState(MOVE_DOWN_LEFT) ;
@@ -117,7 +117,7 @@ public class NpcMummy : Npc {
 				}
 				break ;
 			case MOVE_UP:
-				if(this.transform.position.y>=GRData.gameMaxHeight) {
+				if(this.transform.position.y>=maxHeight) {
 					upDistance=0;
 					switch(Random.Range(0,2)) {
 					case 0:
@@ -149,7 +149,7 @@ public class NpcMummy : Npc {
 				}
 				break ;
 			case MOVE_LEFT:
-				if(this.transform.position.x<=GRData.gameMinWidth) {
+				if(this.transform.position.x<=minX) {
 					switch(Random.Range(0,3)) {
 					case 0:
 						setMoveState(MOVE_DOWN_RIGHT) ;
@@ -166,7 +166,7 @@ public class NpcMummy : Npc {
 				}
 				break ;
 			case MOVE_RIGHT:
-				if(this.transform.position.x>=GRData.gameMaxWidth) {
+				if(this.transform.position.x>=maxX) {
 					switch(Random.Range(0,3)) {
 					case 0:
 						setMoveState(MOVE_DOWN_LEFT) ;
@@ -196,7 +196,7 @@ public class NpcMummy : Npc {
 				case MOVE_LEFT:
 					break;
 				case MOVE_RIGHT:
-					if(this.transform.position.x >= GRData.gameMaxWidth) {
+					if(this.transform.position.x >= maxX) {
 						setMoveState(MOVE_LEFT);
 					}
 					break ;
@@ -355,8 +355,8 @@ public class NpcMummy : Npc {
 			break ;
 		case MOVE_UP:
 			upDistance = Random.Range(0.3f,0.7f);
-			if(this.transform.position.y+upDistance>=GRData.gameMaxHeight) {
-				upDistance=GRData.gameMaxHeight;
+			if(this.transform.position.y+upDistance>=maxHeight) {
+				upDistance=maxHeight;
 			}
 			break ;
 		case MOVE_LEFT:

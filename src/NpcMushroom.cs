@@ -51,8 +51,8 @@ public class NpcMushroom : Npc
 		if (this.state == ON_NPC_MOVE) {
 			switch (this.direct) {
 			case 0:
-				if (this.transform.position.x <= 1) {
-					this.transform.position = new Vector3 (1, this.transform.position.y, this.transform.position.z);
+				if (this.transform.position.x <= minX) {
+					this.transform.position = new Vector3 (minX, this.transform.position.y, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
 						this.direct = 2;
 					} else {
@@ -63,8 +63,8 @@ public class NpcMushroom : Npc
 				}
 				break;
 			case 1:
-				if (this.transform.position.x >= 1.35f) {
-					this.transform.position = new Vector3 (1.35f, this.transform.position.y, this.transform.position.z);
+				if (this.transform.position.x >= maxX) {
+					this.transform.position = new Vector3 (maxX, this.transform.position.y, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
 						this.direct = 2;
 					} else {
@@ -75,8 +75,8 @@ public class NpcMushroom : Npc
 				}
 				break;
 			case 2:
-				if (this.transform.position.y >= 0.8f) {
-					this.transform.position = new Vector3 (this.transform.position.x, 0.8f, this.transform.position.z);
+				if (this.transform.position.y >= maxHeight) {
+					this.transform.position = new Vector3 (this.transform.position.x, maxHeight, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
 						this.direct = 0;
 					} else {
@@ -104,21 +104,21 @@ public class NpcMushroom : Npc
 				int r = UnityEngine.Random.Range (0, 5);
 				switch (r) {
 				case 0:
-					if (this.transform.position.x <= 1) {
+					if (this.transform.position.x <= minX) {
 						this.direct = 1;
 					} else {
 						this.direct = 0;
 					}
 					break;
 				case 1:
-					if (this.transform.position.x >= 1.35f) {
+					if (this.transform.position.x >= maxX) {
 						this.direct = 0;
 					} else {
 						this.direct = 1;
 					}
 					break;
 				case 2:
-					if (this.transform.position.y >= 0.8f) {
+					if (this.transform.position.y >= maxHeight) {
 						this.direct = 3;
 					} else {
 						this.direct = 2;
@@ -147,14 +147,14 @@ public class NpcMushroom : Npc
 		} else {
 			switch (this.state) {
 			case ON_NPC_START:
-				if (this.transform.position.x <= 1) {
+				if (this.transform.position.x <= minX) {
 					this.setState (ON_NPC_MOVE, false);
 				} else {
 					this.transform.position -= speedX;
 				}
 				break;
 			case ON_NPC_DAMAGE:
-				if (this.transform.position.x <= 1.35f) {
+				if (this.transform.position.x <= maxX) {
 					this.transform.position += this.damageSpeed;
 				}
 				this.checkBlock ();

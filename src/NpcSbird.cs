@@ -64,8 +64,8 @@ public class NpcSbird : Npc
 		if (this.state == ON_NPC_MOVE) {
 			switch (this.moveState) {
 			case 3:
-				if (this.transform.position.x <= 1) {
-					this.transform.position = new Vector3 (1, this.transform.position.y, this.transform.position.z);
+				if (this.transform.position.x <= minX) {
+					this.transform.position = new Vector3 (minX, this.transform.position.y, this.transform.position.z);
 					this.setMoveState (6);
 				} else {
 					this.transform.position += speedMoveLeftDown;
@@ -80,8 +80,8 @@ public class NpcSbird : Npc
 				}
 				break;   
 			case 6:
-				if (this.transform.position.x >= 1.35f) {
-					this.transform.position = new Vector3 (1.35f, this.transform.position.y, this.transform.position.z);
+				if (this.transform.position.x >= maxX) {
+					this.transform.position = new Vector3 (maxX, this.transform.position.y, this.transform.position.z);
 					this.setMoveState (3);
 				} else {
 					this.transform.position += speedMoveRightDown;
@@ -93,8 +93,8 @@ public class NpcSbird : Npc
 			case 2:
 				break;
 			case 0:
-				if (this.transform.position.x <= 1) {
-					this.transform.position = new Vector3 (1, this.transform.position.y, this.transform.position.z);
+				if (this.transform.position.x <= minX) {
+					this.transform.position = new Vector3 (minX, this.transform.position.y, this.transform.position.z);
 					this.setMoveState (1);
 				} else {
 					this.transform.position += speedMoveLeft;
@@ -102,8 +102,8 @@ public class NpcSbird : Npc
 				}
 				break;
 			case 1:
-				if (this.transform.position.x >= 1.35f) {
-					this.transform.position = new Vector3 (1.35f, this.transform.position.y, this.transform.position.z);
+				if (this.transform.position.x >= maxX) {
+					this.transform.position = new Vector3 (maxX, this.transform.position.y, this.transform.position.z);
 					this.setMoveState (0);
 				} else {
 					this.transform.position += speedMoveRight;
@@ -170,7 +170,7 @@ public class NpcSbird : Npc
 		} else {
 			switch (this.state) {
 			case ON_NPC_START:
-				if (this.transform.position.x <= 1) {
+				if (this.transform.position.x <= minX) {
 					this.setState (ON_NPC_MOVE, false);
 					this.setMoveState (6);
 					this.transform.rotation = Quaternion.identity;
