@@ -19,11 +19,6 @@ public class GameBoard : MonoBehaviour {
 	public const int NPC_BLACK_BIRD = 6;
 	public const int NPC_R_BALL = 7;
 	
-	public const int BOMB_BIRD_EGG = BulletNpc.BULLET_BBIRD;
-	public const int BOMB_R_BALL_YELLOW = BulletNpc.BULLET_MUMMY;
-	public const int BOMB_R_BALL_GREEN = BulletNpc.BULLET_MUMMY_UP;
-	public const int BOMB_R_BALL_BLUE = BulletNpc.BULLET_MUMMY_DOWN;
-	
 	public const int HERO_BULLET_LEVENT_1 = 1;
 	
 	public const int INFO_READY = 0;

@@ -235,7 +235,7 @@ public class NpcBbird : Npc {
 	
 	public void checkBullet() {
 		if(shotBulletTime>=SHOTTIME) {
-			gameboard.createBulletNpc(this.transform.position,GameBoard.BOMB_BIRD_EGG) ;
+			gameboard.createBulletNpc(this.transform.position,BulletNpc.BULLET_BBIRD) ;
 			shotBulletTime=0 ;
 			setState(ON_NPC_ATTACK, true) ;
 		}	else {

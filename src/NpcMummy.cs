@@ -237,9 +237,9 @@ public class NpcMummy : Npc {
 	
 	public void checkBullet() {
 		if(shotBulletTime>=SHOTTIME) {
-			gameboard.createBulletNpc(this.transform.position,GameBoard.BOMB_R_BALL_YELLOW);
-			gameboard.createBulletNpc(this.transform.position,GameBoard.BOMB_R_BALL_GREEN);
-			gameboard.createBulletNpc(this.transform.position,GameBoard.BOMB_R_BALL_BLUE);
+			gameboard.createBulletNpc(this.transform.position,BulletNpc.BULLET_MUMMY);
+			gameboard.createBulletNpc(this.transform.position,BulletNpc.BULLET_MUMMY_UP);
+			gameboard.createBulletNpc(this.transform.position,BulletNpc.BULLET_MUMMY_DOWN);
 			shotBulletTime=0 ;
 			setState(ON_NPC_ATTACK, true) ;
 		}	else {

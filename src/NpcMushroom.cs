@@ -180,7 +180,7 @@ public class NpcMushroom : Npc
 	public void checkBullet ()
 	{
 		if (this.shotBulletTime >= SHOTTIME) {
-			this.gameboard.createBulletNpc (this.transform.position, 0);
+			this.gameboard.createBulletNpc (this.transform.position, BulletNpc.BULLET_MUSHROOM);
 			this.shotBulletTime = 0;
 			this.setState (ON_NPC_ATTACK, true);
 		} else {

@@ -200,7 +200,7 @@ public class NpcSbird : Npc
 	public void checkBullet ()
 	{
 		if (this.shotBulletTime >= SHOTTIME) {
-			this.gameboard.createBulletNpc (this.transform.position + addPositBullet, 1);
+			this.gameboard.createBulletNpc (this.transform.position + addPositBullet, BulletNpc.BULLET_SBIRD);
 			this.shotBulletTime = 0;
 			this.setState (ON_NPC_ATTACK, true);
 		} else {

@@ -407,9 +407,9 @@ public class NpcSeal : Npc  {
     ///////////////////////////////////////////////////////
 	public void checkBullet(){
 		if (shotBulletTime >= SHOTTIME) {
-			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_MUSHROOM);
-			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_SEAL1);
-			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_SEAL2);
+			gameboard.createBulletNpc (transform.position, BulletNpc.BULLET_SEAL);
+			gameboard.createBulletNpc (transform.position, BulletNpc.BULLET_SEAL_UP);
+			gameboard.createBulletNpc (transform.position, BulletNpc.BULLET_SEAL_DOWN);
 			shotBulletTime = 0;
 			setState (ON_NPC_ATTACK, true);
 		} else {
@@ -433,7 +433,7 @@ public class NpcSeal : Npc  {
 				if(posY + (col + 1) * 0.04375f >= 1){
 					posY = 1 - (col + 1) * 0.04375f;
 				}
-				gameboard.createBossBlock(transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_MUSHROOM, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
+				gameboard.createBossBlock(transform.position, BulletNpc.BULLET_SEAL, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
 			}
 			
 			blockFlag = false;
@@ -479,7 +479,7 @@ public class NpcSeal : Npc  {
 		Debug.Log("OnTriggerEnter~! NpcMushroom");
 		string colliderTag = theCollision.gameObject.tag;
 
-		if (colliderTag.Equals(GConst.TAG_HERO_BULLET)) {
+		if (colliderTag.Equals("herobullet")) {
 			switch (state) {
 
 				case OFF_NPC:

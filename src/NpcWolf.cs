@@ -299,7 +299,7 @@ public class NpcWolf : Npc {
     ///////////////////////////////////////////////////////
 	public void checkBullet(){
 		if (shotBulletTime >= SHOTTIME) {
-			gameboard.createBulletNpc (transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_WOLF);
+			gameboard.createBulletNpc (transform.position, BulletNpc.BULLET_WOLF);
 			shotBulletTime = 0;
 			setState (ON_NPC_ATTACK, true);
 		} else {
@@ -322,7 +322,7 @@ public class NpcWolf : Npc {
 				if(posY + (col + 1) * 0.04375f >= 1){
 					posY = 1 - (col + 1) * 0.04375f;
 				}
-				gameboard.createBossBlock(transform.position, GConst.BULLET_TYPE_ENEMEY_NPC_WOLF, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
+				gameboard.createBossBlock(transform.position, BulletNpc.BULLET_WOLF, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
 			}
 			
 			blockFlag = false;
@@ -363,7 +363,7 @@ public class NpcWolf : Npc {
 		Debug.Log("OnTriggerEnter~! NpcMushroom");
 		string colliderTag = theCollision.gameObject.tag;
 
-		if (colliderTag.Equals(GConst.TAG_HERO_BULLET)) {
+		if (colliderTag.Equals("herobullet")) {
 			switch (state) {
 				
 				case ON_NPC_START:
