@@ -151,7 +151,7 @@ public class GRManager
     /// 20 offsets. k rises 1 to 10 with positive y, then falls 10 to 1 with negative y; x stays
     /// positive throughout.
     /// </summary>
-    public static Vector3[] mushrommdie = new Vector3[] {
+    public static Vector3[] mushroomDie = new Vector3[] {
            new Vector3(Util.getSqrtValue(mushroomDieSpeedX, 1, 10), Util.getSqrtValue(mushroomDieSpeedY, 1, 10), 0), new Vector3(Util.getSqrtValue(mushroomDieSpeedX, 2, 10), Util.getSqrtValue(mushroomDieSpeedY, 2, 10), 0)
             , new Vector3(Util.getSqrtValue(mushroomDieSpeedX, 3, 10), Util.getSqrtValue(mushroomDieSpeedY, 3, 10), 0), new Vector3(Util.getSqrtValue(mushroomDieSpeedX, 4, 10), Util.getSqrtValue(mushroomDieSpeedY, 4, 10), 0)
             , new Vector3(Util.getSqrtValue(mushroomDieSpeedX, 5, 10), Util.getSqrtValue(mushroomDieSpeedY, 5, 10), 0), new Vector3(Util.getSqrtValue(mushroomDieSpeedX, 6, 10), Util.getSqrtValue(mushroomDieSpeedY, 6, 10), 0)

@@ -19,7 +19,7 @@ public class GameBoard : MonoBehaviour {
 	public const int NPC_BLACK_BIRD = 6;
 	public const int NPC_R_BALL = 7;
 	
-	public const int HERO_BULLET_LEVENT_1 = 1;
+	public const int HERO_BULLET_LEVEL_1 = 1;
 	
 	public const int INFO_READY = 0;
 	public const int INFO_CLEAR = 1;

@@ -73,7 +73,7 @@ public class Npc : MonoBehaviour {
     /// <summary>
     /// distance between two boss walls
     /// </summary>
-    public const float BLOCK_INTEVER = GRManager.BOSS_BLOCK_GAP * 2;
+    public const float BLOCK_INTERVAL = GRManager.BOSS_BLOCK_GAP * 2;
 
     #region npc 변수
     public int npcID;

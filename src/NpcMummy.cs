@@ -222,13 +222,13 @@ public class NpcMummy : Npc {
 			checkBlock() ;
 			break ;
 		case ON_NPC_DIE:
-			if(indexAni>=GRManager.mushrommdie.Length) {
+			if(indexAni>=GRManager.mushroomDie.Length) {
 				this.transform.position += dieSpeed ;
 				if(this.transform.position.x>=1.5f || this.transform.position.y<=0) {
 					destroy() ;
 				}	
 			}	else {
-				this.transform.position+=GRManager.mushrommdie[indexAni] ;
+				this.transform.position+=GRManager.mushroomDie[indexAni] ;
 				indexAni++;
 			}
 			break ;
@@ -260,7 +260,7 @@ public class NpcMummy : Npc {
 						transform.position , new Vector3(GameBoard.GAME_MAX_WIDTH , fFinal , 0)) ;
 			}
 			blockFlag = false ;
-		} else if(distance>=BLOCK_INTEVER) {
+		} else if(distance>=BLOCK_INTERVAL) {
 			distance=0 ;
 			blockFlag=true;
 		}
@@ -300,16 +300,16 @@ public class NpcMummy : Npc {
 			case ON_NPC_START:
 				break ;
 			case ON_NPC_MOVE:
-				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				damage(GameBoard.HERO_BULLET_LEVEL_1) ;
 				break ;
 			case ON_NPC_ATTACK:
-				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				damage(GameBoard.HERO_BULLET_LEVEL_1) ;
 				break;
 			case ON_NPC_DAMAGE:
-				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				damage(GameBoard.HERO_BULLET_LEVEL_1) ;
 				break;
 			case ON_NPC_CRASH:
-				damage(GameBoard.HERO_BULLET_LEVENT_1) ;
+				damage(GameBoard.HERO_BULLET_LEVEL_1) ;
 				break ;
 			case ON_NPC_DIE:
 				break ;

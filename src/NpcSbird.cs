@@ -181,7 +181,7 @@ public class NpcSbird : Npc
 				break; 
 			case ON_NPC_DIE:
 			        
-                if (this.indexAni >= GRManager.mushrommdie.Length)
+                if (this.indexAni >= GRManager.mushroomDie.Length)
                 {
                     this.transform.position += this.dieSpeed;
                     if(this.transform.position.x >= 1.5f || this.transform.position.y <= 0)
@@ -189,7 +189,7 @@ public class NpcSbird : Npc
                         this.destroy();
                     }
                 } else {
-                    this.transform.position += GRManager.mushrommdie[this.indexAni];
+                    this.transform.position += GRManager.mushroomDie[this.indexAni];
                     this.indexAni++;
                 }
 			    break;
@@ -267,16 +267,16 @@ public class NpcSbird : Npc
 			case ON_NPC_START:
 				break;
 			case ON_NPC_MOVE:
-				this.damage (1);
+				this.damage (GameBoard.HERO_BULLET_LEVEL_1);
 				break;
 			case ON_NPC_ATTACK:
-				this.damage (1);
+				this.damage (GameBoard.HERO_BULLET_LEVEL_1);
 				break;
 			case ON_NPC_DAMAGE:
-				this.damage (1);
+				this.damage (GameBoard.HERO_BULLET_LEVEL_1);
 				break;
 			case ON_NPC_CRASH:
-				this.damage (1);
+				this.damage (GameBoard.HERO_BULLET_LEVEL_1);
 				break;
 			case ON_NPC_DIE:
 				break;

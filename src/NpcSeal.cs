@@ -310,13 +310,13 @@ public class NpcSeal : Npc  {
 				break;
 				
 			case ON_NPC_DIE:
-				if(indexAni >= GRManager.mushrommdie.Length){
+				if(indexAni >= GRManager.mushroomDie.Length){
 					transform.position += dieSpeed;
 					if(transform.position.x >= 1.5f || transform.position.y <=0){
 						destroy();
 					}
 				}else{
-					transform.position += GRManager.mushrommdie[indexAni];
+					transform.position += GRManager.mushroomDie[indexAni];
 					indexAni++;
 				}
 				
@@ -491,18 +491,18 @@ public class NpcSeal : Npc  {
 					break;
 
 				case ON_NPC_MOVE:
-					damage(1);
+					damage(GameBoard.HERO_BULLET_LEVEL_1);
 					break;
 				case ON_NPC_ATTACK:
-					damage(1);
+					damage(GameBoard.HERO_BULLET_LEVEL_1);
 					break;
 
 				case ON_NPC_DAMAGE:
-					damage(1);
+					damage(GameBoard.HERO_BULLET_LEVEL_1);
 					break;
 
 				case ON_NPC_CRASH:
-					damage(1);
+					damage(GameBoard.HERO_BULLET_LEVEL_1);
 					break;
 
 				case ON_NPC_DIE:
