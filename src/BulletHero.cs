@@ -173,10 +173,10 @@ public class BulletHero : Bullet {
             case BULLET_TYPE_6_5:
             case BULLET_TYPE_6_6:
             case BULLET_TYPE_6_7:
-                bulletAni.Play("bullet_hero_" + 5);
+                bulletAni.Play("bullet_hero_" + BULLET_TYPE_6);
                 break;
             case BULLET_TYPE_8:
-                bulletAni.Play("bullet_hero_" + 0);
+                bulletAni.Play("bullet_hero_" + BULLET_TYPE_1);
                 break;
         }   
     }

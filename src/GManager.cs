@@ -349,13 +349,13 @@ public class GManager {
 			GRManager.Instance.saveGameStageInfo(STAGE_SCORE_NAME, stageScore);
 			stageScore = GRManager.Instance.readGameStageInfo(STAGE_SCORE_NAME);
 			if(score<=GameStageTotal*0.5) {
-				stagePrize[friend][stage] = 1;
+				stagePrize[friend][stage] = PRIZE_BRONZE;
 			} else if(score<=GameStageTotal*0.8) {
-				stagePrize[friend][stage] = 2;
+				stagePrize[friend][stage] = PRIZE_SILVER;
 			} else if(score>GameStageTotal*0.8){
-				stagePrize[friend][stage] = 3;
+				stagePrize[friend][stage] = PRIZE_GOLD;
 			} else {
-				stagePrize[friend][stage] = 0;
+				stagePrize[friend][stage] = PRIZE_NONE;
 			}
 			GRManager.Instance.saveGameStageInfo(STAGE_PRIZE_NAME, stagePrize);
 			stagePrize = GRManager.Instance.readGameStageInfo(STAGE_PRIZE_NAME);

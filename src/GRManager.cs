@@ -281,7 +281,7 @@ public class GRManager
 
                     // Codes 0 to 19 score 10 each. Example: a 2x2 grid holding 3, 19, 20 and 24
                     // totals 10 + 10 + 100 + 200 = 320.
-                    if(arrTemp[rowIndex, colIndex] >= 0 && arrTemp[rowIndex, colIndex] <= 19)
+                    if(arrTemp[rowIndex, colIndex] >= GManager.START_BLOCK && arrTemp[rowIndex, colIndex] <= GManager.END_BLOCK)
                     {
                         checkScore += 10;
                     }
@@ -289,7 +289,7 @@ public class GRManager
                     {
                         // Codes 20 to 30 map to cases 0 to 10 here. Cases 2, 7 and 8 add nothing,
                         // and a code below 0 or above 30 matches no case and adds nothing either.
-                        switch (arrTemp[rowIndex, colIndex] - 20)
+                        switch (arrTemp[rowIndex, colIndex] - GManager.START_ITEM)
                         {
                             //风车
                             case 0:

@@ -210,7 +210,7 @@ public class GameBoard : MonoBehaviour {
 	}
 	
 	public void gameStart () {
-		hero.setAction(2);
+		hero.setAction(HeroConroller.ACTION_START);
 		switch(GManager.Instance.IndexHero) {
 		case GManager.HERO_JACK :
 			mapHero.spriteId = mapHero.GetSpriteIdByName("jack_0");
@@ -258,7 +258,7 @@ public class GameBoard : MonoBehaviour {
 		
 		startGameInfo (INFO_READY);
 
-		soundManager.playSound (0);
+		soundManager.playSound (SoundManager.SOUND_GAME_START);
 	}
 	
 	public void initGameStart () {
@@ -281,7 +281,7 @@ public class GameBoard : MonoBehaviour {
 		
 		startGameInfo (INFO_READY);
 		
-		soundManager.playSound (0);
+		soundManager.playSound (SoundManager.SOUND_GAME_START);
 	}
 	
 	/*
@@ -324,7 +324,7 @@ public class GameBoard : MonoBehaviour {
 			
 			startGameInfo (INFO_READY);
 	
-			soundManager.playSound (0);
+			soundManager.playSound (SoundManager.SOUND_GAME_START);
 		}
 		
 		GManager.Instance.GameStageScore = 0;
@@ -347,11 +347,11 @@ public class GameBoard : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {  
             if (Input.GetKeyDown(KeyCode.Escape)) {
 				switch (sceneManager.currentScene) {
-				case 0:
+				case SceneManager.SCENE_MAIN:
 					Application.Quit();
 					break;
 					
-				case 1:
+				case SceneManager.SCENE_GAME:
 					switch (gameState) {
 					case GameBoard.GAME_ON :
                         exitGame();
@@ -373,7 +373,7 @@ public class GameBoard : MonoBehaviour {
 					break;
 					
 					
-				case 2:
+				case SceneManager.SCENE_HELP:
 					sceneManager.gotoMainScene ();
 					break;
 				}	
@@ -425,7 +425,7 @@ public class GameBoard : MonoBehaviour {
 	
 	public void playBlockCrash () {
 		if (GManager.Instance.SoundFlag) {
-			soundManager.playSound (13);
+			soundManager.playSound (SoundManager.SOUND_BLOCK);
 		}
 	}
 	
@@ -530,7 +530,7 @@ public class GameBoard : MonoBehaviour {
 	
 	
 	public void createNpcWolf (Vector3 posit, int type, int subType) {
-		createNpc (posit, type + 40);
+		createNpc (posit, type + GManager.START_NPC);
 		
 		if (npcArray != null && npcArray.Count > 0) {
 			foreach (tk2dAnimatedSprite spt in npcArray) {
@@ -547,44 +547,44 @@ public class GameBoard : MonoBehaviour {
 		
 		tk2dAnimatedSprite sprites = null;
 		
-		int subType = type - 40;
+		int subType = type - GManager.START_NPC;
 		switch (subType) {
-		case 0 :
+		case Npc.NPC_MUSHROOM :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniMushroom, posit, Quaternion.identity);
 			NpcMushroom npcMushroom = sprites.GetComponent<NpcMushroom>();
 			npcMushroom.setHero (aniHero, this);
 			break;
-		case 1 :
+		case Npc.NPC_SBIRD :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniSbird, posit, Quaternion.identity);
 			NpcSbird npcSbird = sprites.GetComponent<NpcSbird>();
 			npcSbird.setHero (aniHero, this);
 			break;
-		case 2 :
+		case Npc.NPC_SEAL :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniSeal, posit, Quaternion.identity);
 			NpcSeal npcSeal = sprites.GetComponent<NpcSeal>();
 			npcSeal.setHero (aniHero, this);
 			break;
-		case 3 :
+		case Npc.NPC_WOLF :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniWolf, posit, Quaternion.identity);
 			NpcWolf npcWolf = sprites.GetComponent<NpcWolf>();
 			npcWolf.setHero (aniHero, this);
 			break;
-		case 4 :
+		case Npc.NPC_GORILLA :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniGorilla, posit, Quaternion.identity);
 			NpcGorilla npcGorilla = sprites.GetComponent<NpcGorilla>();
 			npcGorilla.setHero (aniHero, this);
 			break;
-		case 5 :
+		case Npc.NPC_BBIRD :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniBbird, posit, Quaternion.identity);
 			NpcBbird npcBbird = sprites.GetComponent<NpcBbird>();
 			npcBbird.setHero (aniHero, this);
 			break;
-		case 6 :
+		case Npc.NPC_MUMMY :
 			sprites = (tk2dAnimatedSprite)Instantiate(aniMummy, posit, Quaternion.identity);
 			NpcMummy npcMummy = sprites.GetComponent<NpcMummy>();
 			npcMummy.setHero (aniHero, this);
 			break;
-		case 7 :
+		case Npc.NPC_MUMMY_KING :
 			break;
 		}
 		if (sprites == null) return;
@@ -633,18 +633,18 @@ public class GameBoard : MonoBehaviour {
 			clearBulletHero ();
 			clearBulletNpc ();
 				if (GManager.Instance.isEndThemeStage ()) {
-					if (hero.Action != 14) {
-						soundManager.playSound (1);	
+					if (hero.Action != HeroConroller.ACTION_CLEAR_THEME) {
+						soundManager.playSound (SoundManager.SOUND_GAME_CLEAR);	
 						GManager.Instance.setStageScore (GManager.Instance.IndexFriend, GManager.Instance.GameStage, GManager.Instance.GameStageScore);
 					}
-					hero.setAction (14);	
+					hero.setAction (HeroConroller.ACTION_CLEAR_THEME);	
 					startGameInfo (INFO_LEVELUP);
 				} else {
-					if (hero.Action != 13) {
-						soundManager.playSound (1);
+					if (hero.Action != HeroConroller.ACTION_CLEAR) {
+						soundManager.playSound (SoundManager.SOUND_GAME_CLEAR);
 					GManager.Instance.setStageScore (GManager.Instance.IndexFriend, GManager.Instance.GameStage, GManager.Instance.GameStageScore);
 					}
-					hero.setAction (13);	
+					hero.setAction (HeroConroller.ACTION_CLEAR);	
 					startGameInfo (INFO_CLEAR);
 				}
 			}
@@ -654,14 +654,14 @@ public class GameBoard : MonoBehaviour {
 			for (int i = 0; i < indexRowNum; i++) {
 				short type = mapData[i, indexMap];
 				
-				if (type >= 0 && type <= 19) {
+				if (type >= GManager.START_BLOCK && type <= GManager.END_BLOCK) {
 					//block
 					createBlock (new Vector3 (1.5f - distRemain, 1 - (i+type+1)*BLOCK_HEIGHT, -0.1f), GManager.Instance.getBgNum() + 1, type);
 
-				} else if (type >= 20 && type <= 39) {
+				} else if (type >= GManager.START_ITEM && type <= GManager.END_ITEM) {
 					//item
 					createItem (new Vector3 (1.5f - distRemain + 0.04f, 1 - i*BLOCK_HEIGHT - 0.02f, -0.1f), type);
-				} else if (type >= 40 && type <= 59) {
+				} else if (type >= GManager.START_NPC && type <= GManager.END_NPC) {
 					//npc
 					createNpc (new Vector3 (1.5f - distRemain, 1 - i*BLOCK_HEIGHT, -0.1f), type);
 				}
@@ -873,7 +873,7 @@ public class GameBoard : MonoBehaviour {
 			clearNpc ();
 			
 			aniHero.transform.position = HeroConroller.positHeroHide;
-			popupController.startPopup (0);
+			popupController.startPopup (PopupController.GAME_OVER);
 		}
 	}
 	
@@ -1047,18 +1047,18 @@ public class GameBoard : MonoBehaviour {
 				}
 				
 				switch (GManager.Instance.getStagePrize(GManager.Instance.IndexFriend, i)) {
-				case 0:
+				case GManager.PRIZE_NONE:
 					stagePrize[i].GetComponent<Renderer>().enabled = false;
 					break;
-				case 1:
+				case GManager.PRIZE_BRONZE:
 					stagePrize[i].GetComponent<Renderer>().enabled = true;
 					stagePrize[i].spriteId = stagePrize[i].GetSpriteIdByName("copper-trophy");
 					break;
-				case 2:
+				case GManager.PRIZE_SILVER:
 					stagePrize[i].GetComponent<Renderer>().enabled = true;
 					stagePrize[i].spriteId = stagePrize[i].GetSpriteIdByName("silver-trophy");
 					break;
-				case 3:
+				case GManager.PRIZE_GOLD:
 					stagePrize[i].GetComponent<Renderer>().enabled = true;
 					stagePrize[i].spriteId = stagePrize[i].GetSpriteIdByName("gold-trophy");
 					break;
@@ -1138,7 +1138,7 @@ public class GameBoard : MonoBehaviour {
 	
 	public void gotoSelectHurt () {
 		Util.print (className, "gotoSelectHurt");
-		soundManager.playSound (12);
+		soundManager.playSound (SoundManager.SOUND_SCORE_ITEM);
 		setGameState (GAME_SELECT_HURT);
 	}
 	
@@ -1214,7 +1214,7 @@ public class GameBoard : MonoBehaviour {
 	
 	public void exitGame () {
 		if (gameState == GAME_ON) {
-			popupController.startPopup (1);
+			popupController.startPopup (PopupController.GAME_EXIT);
 		}
 	}
 	

@@ -243,7 +243,7 @@ public class HeroConroller : MonoBehaviour
                 if (transform.position.x >= 1.5f)
                 {
                     setAction(HeroConroller.ACTION_START);
-                    gameboard.popupController.startPopup(2);
+                    gameboard.popupController.startPopup(PopupController.GAME_CLEAR);
                     gameboard.stopGameInfo();
                 }
                 break;
@@ -253,7 +253,7 @@ public class HeroConroller : MonoBehaviour
                     if (transform.position.y > 1.0f)
                     {
                         setAction(HeroConroller.ACTION_START);
-                        gameboard.popupController.startPopup(3);
+                        gameboard.popupController.startPopup(PopupController.GAME_CLEAR_THEME1);
                         gameboard.stopGameInfo();
                     }
                     else
@@ -397,22 +397,22 @@ public class HeroConroller : MonoBehaviour
                     switch (indexBullet)
                     {
                         case 0:
-                            gameboard.createBulletHero(transform.position - vectorBulletup, 14);
+                            gameboard.createBulletHero(transform.position - vectorBulletup, BulletHero.BULLET_TYPE_8);
                             break;
                         case 1:
-                            gameboard.createBulletHero(transform.position + vectorBulletup, 14);
+                            gameboard.createBulletHero(transform.position + vectorBulletup, BulletHero.BULLET_TYPE_8);
                             break;
                         case 4:
-                            gameboard.createBulletHero(transform.position - vectorBulletup, 2);
+                            gameboard.createBulletHero(transform.position - vectorBulletup, BulletHero.BULLET_TYPE_3);
                             break;
                         case 5:
-                            gameboard.createBulletHero(transform.position - vectorBulletup, 3);
+                            gameboard.createBulletHero(transform.position - vectorBulletup, BulletHero.BULLET_TYPE_4);
                             break;
                         case 8:
-                            gameboard.createBulletHero(transform.position - vectorBulletup, 14);
+                            gameboard.createBulletHero(transform.position - vectorBulletup, BulletHero.BULLET_TYPE_8);
                             break;
                         case 9:
-                            gameboard.createBulletHero(transform.position + vectorBulletup, 14);
+                            gameboard.createBulletHero(transform.position + vectorBulletup, BulletHero.BULLET_TYPE_8);
                             break;
                     }
                     break;
@@ -420,22 +420,22 @@ public class HeroConroller : MonoBehaviour
                     switch (indexBullet)
                     {
                         case 0:
-                            gameboard.createBulletHero(transform.position, 0);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_1);
                             break;
                         case 1:
-                            gameboard.createBulletHero(transform.position, 1);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_2);
                             break;
                         case 4:
-                            gameboard.createBulletHero(transform.position - vectorBulletup, 0);
+                            gameboard.createBulletHero(transform.position - vectorBulletup, BulletHero.BULLET_TYPE_1);
                             break;
                         case 5:
-                            gameboard.createBulletHero(transform.position + vectorBulletup, 1);
+                            gameboard.createBulletHero(transform.position + vectorBulletup, BulletHero.BULLET_TYPE_2);
                             break;
                         case 8:
-                            gameboard.createBulletHero(transform.position - vectorBulletup2, 0);
+                            gameboard.createBulletHero(transform.position - vectorBulletup2, BulletHero.BULLET_TYPE_1);
                             break;
                         case 9:
-                            gameboard.createBulletHero(transform.position + vectorBulletup2, 1);
+                            gameboard.createBulletHero(transform.position + vectorBulletup2, BulletHero.BULLET_TYPE_2);
                             break;
                     }
                     break;
@@ -443,22 +443,22 @@ public class HeroConroller : MonoBehaviour
                     switch (indexBullet)
                     {
                         case 0:
-                            gameboard.createBulletHero(transform.position, 4);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_5);
                             break;
                         case 1:
-                            gameboard.createBulletHero(transform.position + vectorBulletup2, 4);
+                            gameboard.createBulletHero(transform.position + vectorBulletup2, BulletHero.BULLET_TYPE_5);
                             break;
                         case 4:
-                            gameboard.createBulletHero(transform.position - vectorBulletup2, 4);
+                            gameboard.createBulletHero(transform.position - vectorBulletup2, BulletHero.BULLET_TYPE_5);
                             break;
                         case 5:
-                            gameboard.createBulletHero(transform.position, 4);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_5);
                             break;
                         case 8:
-                            gameboard.createBulletHero(transform.position + vectorBulletup2, 4);
+                            gameboard.createBulletHero(transform.position + vectorBulletup2, BulletHero.BULLET_TYPE_5);
                             break;
                         case 9:
-                            gameboard.createBulletHero(transform.position - vectorBulletup2, 4);
+                            gameboard.createBulletHero(transform.position - vectorBulletup2, BulletHero.BULLET_TYPE_5);
                             break;
                     }
                     break;
@@ -466,13 +466,13 @@ public class HeroConroller : MonoBehaviour
                     switch (indexBullet)
                     {
                         case 0:
-                            gameboard.createBulletHero(transform.position, 5);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_6);
                             break;
                         case 3:
-                            gameboard.createBulletHero(transform.position, 8);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_6_2);
                             break;
                         case 4:
-                            gameboard.createBulletHero(transform.position, 9);
+                            gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_6_3);
                             break;
                     }
                     break;
@@ -561,28 +561,28 @@ public class HeroConroller : MonoBehaviour
             switch (indexBulletArm)
             {
                 case 0:
-                    gameboard.createBulletHero(transform.position, 4);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_5);
                     break;
                 case 3:
-                    gameboard.createBulletHero(transform.position, 0);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_1);
                     break;
                 case 4:
-                    gameboard.createBulletHero(transform.position, 1);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_2);
                     break;
                 case 7:
-                    gameboard.createBulletHero(transform.position, 5);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_6);
                     break;
                 case 9:
-                    gameboard.createBulletHero(transform.position, 0);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_1);
                     break;
                 case 10:
-                    gameboard.createBulletHero(transform.position, 1);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_2);
                     break;
                 case 11:
-                    gameboard.createBulletHero(transform.position, 2);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_3);
                     break;
                 case 12:
-                    gameboard.createBulletHero(transform.position, 3);
+                    gameboard.createBulletHero(transform.position, BulletHero.BULLET_TYPE_4);
                     break;
             }
             if (indexBulletArm >= indexBulletArmMax)
@@ -697,42 +697,42 @@ public class HeroConroller : MonoBehaviour
                {
                    case 0:
                        gameboard.addScore(100);
-                       gameboard.soundManager.playSound(14);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SPEED_UP);
                        gameboard.setGameSpeed(GManager.Instance.IndexSpeed + 1);
                        gameboard.effectManager.createAddScore(posit, 100);
                        break;
                    case 1:
                        gameboard.addScore(100);
-                       gameboard.soundManager.playSound(15);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SPEED_DOWN);
                        gameboard.setGameSpeed(GManager.Instance.IndexSpeed - 1);
                        gameboard.effectManager.createAddScore(posit, 100);
                        break;
                    case 2:
                        gameboard.addScore(-100);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, -100);
                        break;
                    case 3:
                        gameboard.addScore(100);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, 100);
                        break;
                    case 4:
                        gameboard.addScore(200);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, 200);
                        break;
                    case 5:
                        addItem();
                        gameboard.addScore(100);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, 100);
                        break;
                    case 6:
                        gameboard.shakeScreen();
                        gameboard.addScore(100);
                        gameboard.clearBlock();
-                       gameboard.soundManager.playSound(16);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_CLEAR_BLOCK);
                        gameboard.effectManager.createAddScore(posit, 100);
                        break;
                    case 7:
@@ -740,17 +740,17 @@ public class HeroConroller : MonoBehaviour
                        break;
                    case 8:
                        gameboard.addScore(-200);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, -200);
                        break;
                    case 9:
                        gameboard.addScore(200);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, 200);
                        break;
                    case 10:
                        gameboard.addScore(300);
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
                        gameboard.effectManager.createAddScore(posit, 300);
                        break;
                    case 11:
@@ -758,7 +758,7 @@ public class HeroConroller : MonoBehaviour
                        gameboard.effectManager.createAddScore(posit, 100);
                        addArmItem();
 
-                       gameboard.soundManager.playSound(12);
+                       gameboard.soundManager.playSound(SoundManager.SOUND_SCORE_ITEM);
 
                        break;
                 }

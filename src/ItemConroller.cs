@@ -69,7 +69,7 @@ public class ItemConroller : MonoBehaviour {
     #endregion
     public void setType(GameBoard board,int typeNumber) {
         this.gameboard = board;
-        this.type = typeNumber - 20;
+        this.type = typeNumber - GManager.START_ITEM;
         itemAni.Play("item_" + type);
     }
 

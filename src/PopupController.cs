@@ -68,13 +68,13 @@ public class PopupController : MonoBehaviour {
                 txtGameTotalScore.Commit();
                 switch (GManager.Instance.getStagePrize(GManager.Instance.IndexFriend, GManager.Instance.GameStage))
                 {
-                    case 1:
+                    case GManager.PRIZE_BRONZE:
                         clearPrize.spriteId = clearPrize.GetSpriteIdByName("copper-trophy");
                         break;
-                    case 2:
+                    case GManager.PRIZE_SILVER:
                         clearPrize.spriteId = clearPrize.GetSpriteIdByName("silver-trophy");
                         break;
-                    case 3:
+                    case GManager.PRIZE_GOLD:
                         clearPrize.spriteId = clearPrize.GetSpriteIdByName("gold-trophy");
                         break;
                 }
@@ -99,13 +99,13 @@ public class PopupController : MonoBehaviour {
                         themClearFriend.spriteId = themClearFriend.GetSpriteIdByName("grandmahealth");
                         break;
                 }
-                gameboard.soundManager.playSound(2);
+                gameboard.soundManager.playSound(SoundManager.SOUND_THEME1_CLEAR);
                 break;
             case GAME_CLEAR_THEME2:
-                gameboard.soundManager.playSound(3);
+                gameboard.soundManager.playSound(SoundManager.SOUND_THEME2_CLEAR);
                 break;
             case GAME_CLEAR_THEME3:
-                gameboard.soundManager.playSound(4);
+                gameboard.soundManager.playSound(SoundManager.SOUND_THEME3_CLEAR);
                 break;
         }
 
