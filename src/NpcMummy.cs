@@ -252,9 +252,9 @@ public class NpcMummy : Npc {
 		if(blockFlag) {
 			if(state != ON_NPC_DAMAGE) {
 				int nLindex = Random.Range(0,14) ;  //生成方块的线路
-				float fFinal = GameBoard.GAME_MAX_HEIGHT-(Random.Range(0,20)+1)*0.04375f;//生成方块的高度
-				if(fFinal+(nLindex+1)*0.04375f>=GameBoard.GAME_MAX_HEIGHT) {
-					fFinal = GameBoard.GAME_MAX_HEIGHT-(nLindex+1)*0.04375f; ;
+				float fFinal = GameBoard.GAME_MAX_HEIGHT-(Random.Range(0,20)+1)*GRManager.BOSS_BLOCK_GAP;//生成方块的高度
+				if(fFinal+(nLindex+1)*GRManager.BOSS_BLOCK_GAP>=GameBoard.GAME_MAX_HEIGHT) {
+					fFinal = GameBoard.GAME_MAX_HEIGHT-(nLindex+1)*GRManager.BOSS_BLOCK_GAP;
 				}
 				gameboard.createBossBlock(transform.position , GameBoard.NPC_R_BALL , nLindex , BlockController.BOSS_GEN ,
 						transform.position , new Vector3(GameBoard.GAME_MAX_WIDTH , fFinal , 0)) ;

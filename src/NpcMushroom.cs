@@ -50,49 +50,49 @@ public class NpcMushroom : Npc
 	{
 		if (this.state == ON_NPC_MOVE) {
 			switch (this.direct) {
-			case 0:
+			case LEFT:
 				if (this.transform.position.x <= minX) {
 					this.transform.position = new Vector3 (minX, this.transform.position.y, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
-						this.direct = 2;
+						this.direct = UP;
 					} else {
-						this.direct = 3;
+						this.direct = DOWN;
 					}
 				} else {
 					this.transform.position -= speedX;
 				}
 				break;
-			case 1:
+			case RIGHT:
 				if (this.transform.position.x >= maxX) {
 					this.transform.position = new Vector3 (maxX, this.transform.position.y, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
-						this.direct = 2;
+						this.direct = UP;
 					} else {
-						this.direct = 3;
+						this.direct = DOWN;
 					}
 				} else {
 					this.transform.position += speedX;
 				}
 				break;
-			case 2:
+			case UP:
 				if (this.transform.position.y >= maxHeight) {
 					this.transform.position = new Vector3 (this.transform.position.x, maxHeight, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
-						this.direct = 0;
+						this.direct = LEFT;
 					} else {
-						this.direct = 1;
+						this.direct = RIGHT;
 					}
 				} else {
 					this.transform.position += speedY;
 				}
 				break;
-			case 3:		    
+			case DOWN:		    
 				if (this.transform.position.y <= gapHeight) {
 					this.transform.position = new Vector3 (this.transform.position.x, gapHeight, this.transform.position.z);
 					if (Random.Range (0, 2) == 0) {
-						this.direct = 0;
+						this.direct = LEFT;
 					} else {
-						this.direct = 1;
+						this.direct = RIGHT;
 					}
 				} else {
 					this.transform.position -= speedY;
@@ -105,37 +105,37 @@ public class NpcMushroom : Npc
 				switch (r) {
 				case 0:
 					if (this.transform.position.x <= minX) {
-						this.direct = 1;
+						this.direct = RIGHT;
 					} else {
-						this.direct = 0;
+						this.direct = LEFT;
 					}
 					break;
 				case 1:
 					if (this.transform.position.x >= maxX) {
-						this.direct = 0;
+						this.direct = LEFT;
 					} else {
-						this.direct = 1;
+						this.direct = RIGHT;
 					}
 					break;
 				case 2:
 					if (this.transform.position.y >= maxHeight) {
-						this.direct = 3;
+						this.direct = DOWN;
 					} else {
-						this.direct = 2;
+						this.direct = UP;
 					}
 					break;
 				case 3:
 					if (this.transform.position.y <= gapHeight) {
-						this.direct = 2;
+						this.direct = UP;
 					} else {
-						this.direct = 3;
+						this.direct = DOWN;
 					}
 					break; 
 				case 4:
 					if (this.aniHero.transform.position.y >= this.transform.position.y) {
-						this.direct = 2;
+						this.direct = UP;
 					} else {
-						this.direct = 3;
+						this.direct = DOWN;
 					}
 					break;
 				}
@@ -193,18 +193,18 @@ public class NpcMushroom : Npc
 		this.distance += GManager.Instance.getGameSpeed ();
 		if (this.blockFlag) {
 			if (this.state == ON_NPC_DAMAGE) {
-				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, this.transform.position.y + GRManager.BOSS_BLOCK_GAP, 0));
-				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, this.transform.position.y - GRManager.BOSS_BLOCK_GAP, 0));
+				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (GameBoard.GAME_MAX_WIDTH, this.transform.position.y + GRManager.BOSS_BLOCK_GAP, 0));
+				this.gameboard.createBossBlock (this.transform.position, 1, 1, BlockController.BOSS_GEN, this.transform.position, new Vector3 (GameBoard.GAME_MAX_WIDTH, this.transform.position.y - GRManager.BOSS_BLOCK_GAP, 0));
 			} else {
 				int index = Random.Range (0, 14);
-				float y=(float)1.0f - (Random.Range(0, 20)+1)*GRManager.BOSS_BLOCK_GAP;
-				if((y+((float)(index+1)*GRManager.BOSS_BLOCK_GAP))>=1.0f){
-				   y = (float)1.0 - (index+1)* GRManager.BOSS_BLOCK_GAP;
+				float y=GameBoard.GAME_MAX_HEIGHT - (Random.Range(0, 20)+1)*GRManager.BOSS_BLOCK_GAP;
+				if((y+((index+1)*GRManager.BOSS_BLOCK_GAP))>=GameBoard.GAME_MAX_HEIGHT){
+				   y = GameBoard.GAME_MAX_HEIGHT - (index+1)* GRManager.BOSS_BLOCK_GAP;
 				}
-				this.gameboard.createBossBlock (this.transform.position, 1, index, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, y, 0));
+				this.gameboard.createBossBlock (this.transform.position, 1, index, BlockController.BOSS_GEN, this.transform.position, new Vector3 (GameBoard.GAME_MAX_WIDTH, y, 0));
 			}
 			this.blockFlag = false;
-		} else if (this.distance >= GRManager.BOSS_BLOCK_GAP * 2) {
+		} else if (this.distance >= BLOCK_INTERVAL) {
 			this.distance = 0;
 			this.blockFlag = true;
 		}

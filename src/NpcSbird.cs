@@ -218,17 +218,17 @@ public class NpcSbird : Npc
 				}
 			} else {
 				int index = Random.Range (0, 14);
-				float y=(float)1.0f - (Random.Range(0, 20)+1)*GRManager.BOSS_BLOCK_GAP;
-				if((y+((float)(index+1)*GRManager.BOSS_BLOCK_GAP))>=1.0f){
-					y = (float)1.0 - (index+1)* GRManager.BOSS_BLOCK_GAP;
+				float y=GameBoard.GAME_MAX_HEIGHT - (Random.Range(0, 20)+1)*GRManager.BOSS_BLOCK_GAP;
+				if((y+((index+1)*GRManager.BOSS_BLOCK_GAP))>=GameBoard.GAME_MAX_HEIGHT){
+					y = GameBoard.GAME_MAX_HEIGHT - (index+1)* GRManager.BOSS_BLOCK_GAP;
 				}
-				this.gameboard.createBossBlock (this.transform.position, 2, index, BlockController.BOSS_GEN, this.transform.position, new Vector3 (1.0f, y, 0));
+				this.gameboard.createBossBlock (this.transform.position, 2, index, BlockController.BOSS_GEN, this.transform.position, new Vector3 (GameBoard.GAME_MAX_WIDTH, y, 0));
 				if (index % 2 == 0 && this.gameboard.NpcBlockNum <= 20) {
 					this.gameboard.createBossBlock (this.transform.position, 2, 0, BlockController.BOSS_CIRCLE, this.transform);
 				}
 			}
 			this.blockFlag = false;
-		} else if (this.distance >= GRManager.BOSS_BLOCK_GAP * 2) {
+		} else if (this.distance >= BLOCK_INTERVAL) {
 			this.distance = 0;
 			this.blockFlag = true;
 		}

@@ -429,16 +429,16 @@ public class NpcSeal : Npc  {
 			if(state == ON_NPC_DAMAGE){//当前状态是 ON_NPC_DAMAGE 时不产生
 			}else{
 				int col = Random.Range(0, 14);
-				float posY = 1 - (Random.Range(0, (int)(20)) + 1) * 0.04375f;
-				if(posY + (col + 1) * 0.04375f >= 1){
-					posY = 1 - (col + 1) * 0.04375f;
+				float posY = GameBoard.GAME_MAX_HEIGHT - (Random.Range(0, 20) + 1) * GRManager.BOSS_BLOCK_GAP;
+				if(posY + (col + 1) * GRManager.BOSS_BLOCK_GAP >= GameBoard.GAME_MAX_HEIGHT){
+					posY = GameBoard.GAME_MAX_HEIGHT - (col + 1) * GRManager.BOSS_BLOCK_GAP;
 				}
-				gameboard.createBossBlock(transform.position, BulletNpc.BULLET_SEAL, col, BlockController.BOSS_GEN, transform.position, new Vector3(1, posY, 0));
+				gameboard.createBossBlock(transform.position, BulletNpc.BULLET_SEAL, col, BlockController.BOSS_GEN, transform.position, new Vector3(GameBoard.GAME_MAX_WIDTH, posY, 0));
 			}
 			
 			blockFlag = false;
 		} else {
-			if(distance >= 0.0875f){
+			if(distance >= BLOCK_INTERVAL){
 				distance = 0;
 				blockFlag = true;
 			}
