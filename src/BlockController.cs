@@ -97,19 +97,19 @@ public class BlockController : MonoBehaviour
     public void setBlockType(GameBoard board, int type, int num, int blocktype)
     {
         gameboard = board;
-        string num2;
+        string numText;
         if (num >= 10)
         {
-            num2 = string.Empty + num;
+            numText = string.Empty + num;
         }
         else
         {
-            num2 = "0" + num;
+            numText = "0" + num;
         }
 
-        Util.print(className, blockName + type + num2);
+        Util.print(className, blockName + type + numText);
 
-        block.spriteId = block.GetSpriteIdByName(blockName + type + num2);
+        block.spriteId = block.GetSpriteIdByName(blockName + type + numText);
         blockType = blocktype;
         scale = transform.localScale;
         if (blocktype == BOSS_GEN)
@@ -124,10 +124,7 @@ public class BlockController : MonoBehaviour
         {
             startPosit = start;
             endPosit = end;
-            float tempx = (startPosit.x - endPosit.x) >= 0 ? (endPosit.x - startPosit.x) / indexMoveMax : (endPosit.x - startPosit.x) / indexMoveMax;
-            float tempy = startPosit.y - endPosit.y >= 0 ? (endPosit.y - startPosit.y) / indexMoveMax : (endPosit.y - startPosit.y) / indexMoveMax;
-
-            speed = new Vector3(tempx, tempy, 0);
+            speed = new Vector3((endPosit.x - startPosit.x) / indexMoveMax, (endPosit.y - startPosit.y) / indexMoveMax, 0);
         }
     }
     public void setTrans(Transform boss)

@@ -263,9 +263,7 @@ public class GManager {
 	}
 	
 	public string getMapDataFileName() {
-		string ret = string.Empty;
-		ret = STAGE_MAP_NAME[indexfriend][gameStage];
-		return ret; 
+		return STAGE_MAP_NAME[indexfriend][gameStage];
 	}
 	
 	public string getMapImageName() {

@@ -791,7 +791,7 @@ public class GameBoard : MonoBehaviour {
 	
 	public void createItem (Vector3 posit, int type) {
 		tk2dAnimatedSprite sprites = null;
-		ItemConroller ambi = null;
+		ItemConroller item = null;
 		
 		if (itemListArray != null) {
 			
@@ -799,17 +799,17 @@ public class GameBoard : MonoBehaviour {
 				
 				sprites = (tk2dAnimatedSprite)itemListArray[0];
 				itemListArray.RemoveAt(0);
-				ambi = sprites.GetComponent<ItemConroller>();
-				ambi.ActiveItem (posit);
+				item = sprites.GetComponent<ItemConroller>();
+				item.ActiveItem (posit);
 				
 			} else {
 				itemTotalNum ++;
 				sprites = (tk2dAnimatedSprite)Instantiate(aniItem, posit, Quaternion.identity);
-				ambi = sprites.GetComponent<ItemConroller>();
+				item = sprites.GetComponent<ItemConroller>();
 			}
 		}
 		
-		ambi.setType (this, type);
+		item.setType (this, type);
 		
 		itemArray.Add(sprites);
 	}

@@ -101,7 +101,7 @@ public class NpcMushroom : Npc
 			}
 			if (this.sleepTime >= NpcMushroom.SLEEP_TIME) {
                 this.sleepTime = 0;
-				int r = UnityEngine.Random.Range (0, 5);
+				int r = Random.Range (0, 5);
 				switch (r) {
 				case 0:
 					if (this.transform.position.x <= minX) {

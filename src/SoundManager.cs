@@ -79,8 +79,8 @@ public class SoundManager : MonoBehaviour
 		// BGM을 읽어들인다.
 		this.audioSourceBgm = gameObject.AddComponent<AudioSource>();
 		// Loads "sound/bgm" from Resources. A missing or non-audio asset leaves the clip null.
-		this.audioClipBgm = Resources.Load("sound/"+BGM_NAME) as AudioClip;
-		Util.print(className, "path::"+"sound/"+BGM_NAME);
+		this.audioClipBgm = Resources.Load(PATH+BGM_NAME) as AudioClip;
+		Util.print(className, "path::"+PATH+BGM_NAME);
 		this.audioSourceBgm.clip = this.audioClipBgm;
 		// Looping with playOnAwake off, so the music starts only through playBGM.
 		this.audioSourceBgm.loop = true;
@@ -97,7 +97,7 @@ public class SoundManager : MonoBehaviour
 		for(int i = 0; i < SOUND_NAME.Length; i++) {
 			// A missing file leaves that slot null.
 			this.audioClips[i] = Resources.Load(PATH+SOUND_NAME[i]) as AudioClip;
-			Util.print(className, "path::"+"sound/"+SOUND_NAME[i]);
+			Util.print(className, "path::"+PATH+SOUND_NAME[i]);
 		}
 		
 	}
